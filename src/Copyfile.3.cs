@@ -10,7 +10,7 @@ namespace RalviNix
     /// are not passed back to the caller. The only exception is a locked file during a repair,
     /// which ends the process. The methods differ only in the resource name prefix they read from.
     /// </summary>
-    public class Copyfile
+    public partial class Copyfile
     {
         // Files für BricsCAD V19
         private void readResDestBCADV19(string fileName, string desPath, System.Reflection.Assembly curAssembly)

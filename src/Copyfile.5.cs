@@ -2,9 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using CADdirektTELEUI;
+using IxdeRoTELEUI;
 using RalviNix.Class;
-using RalviNix.Windows;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Diagnostics;
@@ -266,7 +265,7 @@ namespace RalviNix
 						caltelioRegistry.DeSerialise1(Vars.CADdirektpath + @"\" + Vars.eldirektfilename + ".sys");
 					// Copying runs before the serial checks below, so those checks see any values
 					// it has just written.
-					var cvSuccess = CopyValueFromRegistry();
+					var cvSuccess = CopyValueFromRegistryAfterCleanup3xy();
                     var sk53 = RFunct.ReadValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "SerialKey");
 					if (string.IsNullOrEmpty(sk53) == false)
 					{
@@ -368,10 +367,10 @@ namespace RalviNix
 				// Reloads the registration object after either path. If it is still null, the
 				// registry copy is tried once more.
 				caltelioRegistry.DeSerialise1(Vars.CADdirektpath + @"\" + Vars.eldirektfilename + ".sys");
-				LogBL.WriteLog("before CADdirektTELEUI.GblVal.CADdirektReg == null");
+				LogBL.WriteLog("before IxdeRoTELEUI.GblVal.CADdirektReg == null");
 				if (GblVal.CADdirektReg == null)
 				{
-					var cvSuccess = CopyValueFromRegistry();
+					var cvSuccess = CopyValueFromRegistryAfterCleanup3xy();
 				}
 
 				// Any UserName.txt beside the setup executable is removed. A failed delete is
@@ -461,10 +460,10 @@ namespace RalviNix
 
 				LogBL.WriteLog("before saving registered node");
 				// An empty or null Registered value is saved as "false", never as blank.
-				if (CADdirektTELEUI.GblVal.CADdirektReg.Registered != null && CADdirektTELEUI.GblVal.CADdirektReg.Registered != string.Empty && !CADdirektTELEUI.GblVal.CADdirektReg.Registered.Equals(""))
+				if (IxdeRoTELEUI.GblVal.CADdirektReg.Registered != null && IxdeRoTELEUI.GblVal.CADdirektReg.Registered != string.Empty && !IxdeRoTELEUI.GblVal.CADdirektReg.Registered.Equals(""))
 				{
 					if (n != null)
-						n.Attributes["value"].Value = CADdirektTELEUI.GblVal.CADdirektReg.Registered;
+						n.Attributes["value"].Value = IxdeRoTELEUI.GblVal.CADdirektReg.Registered;
 				}
 				else
 				{

@@ -28,6 +28,7 @@ namespace RalviNix
                 foreach (int itemIndex in Vars.checkedIndex)
                 {
                     string[] checkedIndexItem = (string[])Vars.acadList[itemIndex];
+                    Vars.InstalledProductName = checkedIndexItem[0];
                 }
 
                 // Customisation files are removed before extraction, so the menus written later

@@ -115,7 +115,7 @@ namespace RalviNix
                 RFunct.WriteValueUsers(@"SOFTWARE\IxdeRo PDF Writer", "OutputFile", "");
                 RFunct.WriteValueUsers(@"SOFTWARE\IxdeRo PDF Writer", "ViewPDF", "0");
 
-                bool retValandValuesChange = Copyfile.CopyValueFromRegistry();
+                bool retValandValuesChange = Copyfile.CopyValueFromRegistryAfterCleanup3xy();
             }
             catch (Exception ex)
             {

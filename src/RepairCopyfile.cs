@@ -36,6 +36,7 @@ namespace RalviNix
                 foreach (int index in Vars.checkedIndex)
                 {
                     string[] item = (string[])Vars.acadList[index];
+                    Vars.InstalledProductName = item[0];
                 }
                 deleteCUI();
                 Thread th;
