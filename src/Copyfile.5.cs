@@ -367,7 +367,7 @@ namespace RalviNix
 				// Reloads the registration object after either path. If it is still null, the
 				// registry copy is tried once more.
 				caltelioRegistry.DeSerialise1(Vars.CADdirektpath + @"\" + Vars.eldirektfilename + ".sys");
-				LogBL.WriteLog("before IxdeRoTELEUI.GblVal.CADdirektReg == null");
+				LogBL.WriteLog("before CADdirektTELEUI.GblVal.CADdirektReg == null");
 				if (GblVal.CADdirektReg == null)
 				{
 					var cvSuccess = CopyValueFromRegistryAfterCleanup3xy();

@@ -53,7 +53,7 @@ namespace RalviNix
         public static string InstalledProductName = string.Empty;
         public static List<string> PrintStyleFolder = new List<string>();
         public static List<string> PrintConfigFiles = new List<string>();
-        public static List<string> meupaths = new List<string>();
+        public static List<string> meupaths;
 
         // Wizard and install results.
         public static bool CanInstall;

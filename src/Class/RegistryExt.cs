@@ -39,7 +39,7 @@ namespace RalviNix.Class
 
         private static RegistryKey HiveByName(string name)
         {
-            foreach (RegistryKey hive in new[] { Registry.LocalMachine, Registry.CurrentUser, Registry.Users, Registry.ClassesRoot, Registry.CurrentConfig })
+            foreach (RegistryKey hive in new[] { Registry.LocalMachine, Registry.CurrentUser, Registry.Users })
             {
                 if (string.Equals(hive.Name, name, StringComparison.OrdinalIgnoreCase))
                 {

@@ -50,7 +50,6 @@ namespace IxdeRoTELEUI
             reg.TotalTrialDays = "30";
             reg.Registered = "false";
             reg.CADProgram = GblVal.CADProductNameToInstall;
-            reg.WindowsUserName = Environment.UserDomainName + @"\" + Environment.UserName;
             SerialiseObject(reg, path);
         }
 
@@ -83,7 +82,6 @@ namespace IxdeRoTELEUI
             reg.RegisteredDate = RegisteredDate;
             reg.TotalDays = TotalDays;
             reg.Expired = Expired;
-            reg.WindowsUserName = Environment.UserDomainName + @"\" + Environment.UserName;
             SerialiseObject(reg, path);
         }
 
