@@ -265,7 +265,7 @@ namespace RalviNix
 						caltelioRegistry.DeSerialise1(Vars.CADdirektpath + @"\" + Vars.eldirektfilename + ".sys");
 					// Copying runs before the serial checks below, so those checks see any values
 					// it has just written.
-					var cvSuccess = CopyValueFromRegistryAfterCleanup3xy();
+					var cvSuccess = CopyValueFromRegistry();
                     var sk53 = RFunct.ReadValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "SerialKey");
 					if (string.IsNullOrEmpty(sk53) == false)
 					{
@@ -370,7 +370,7 @@ namespace RalviNix
 				LogBL.WriteLog("before CADdirektTELEUI.GblVal.CADdirektReg == null");
 				if (GblVal.CADdirektReg == null)
 				{
-					var cvSuccess = CopyValueFromRegistryAfterCleanup3xy();
+					var cvSuccess = CopyValueFromRegistry();
 				}
 
 				// Any UserName.txt beside the setup executable is removed. A failed delete is

@@ -115,7 +115,7 @@ namespace RalviNix
                 RFunct.WriteValueUsers(@"SOFTWARE\IxdeRo PDF Writer", "OutputFile", "");
                 RFunct.WriteValueUsers(@"SOFTWARE\IxdeRo PDF Writer", "ViewPDF", "0");
 
-                bool retValandValuesChange = Copyfile.CopyValueFromRegistryAfterCleanup3xy();
+                bool retValandValuesChange = Copyfile.CopyValueFromRegistry();
             }
             catch (Exception ex)
             {

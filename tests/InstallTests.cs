@@ -90,6 +90,24 @@ namespace RalviNix.Tests
         }
 
         [Fact]
+        public void SecondRunKeepsThisVersionsStoredTrial()
+        {
+            string sys = Path.Combine(folder, Vars.eldirektfilename + ".sys");
+            Assert.False(Copyfile.CopyValueFromRegistry());
+            Assert.False(File.Exists(sys));
+
+            string install = Vars.Encrypt(DateTime.Now.AddDays(-40).ToString("dd-MM-yyyy"));
+            RFunct.WriteValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "Install", install);
+            RFunct.WriteValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "Registered", "false");
+            RFunct.WriteValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "TotalTrialDays", "30");
+
+            Assert.True(Copyfile.CopyValueFromRegistry());
+            new RegisterBL().DeSerialise(sys);
+            Assert.Equal(install, GblVal.CADdirektReg.Install);
+            Assert.Equal("false", GblVal.CADdirektReg.Registered);
+        }
+
+        [Fact]
         public void DeleteKeyRemovesPresentValuesOnly()
         {
             RFunct.WriteValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "Black", "True");
