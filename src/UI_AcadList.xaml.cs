@@ -384,7 +384,7 @@ namespace RalviNix
                 }
 
                 // Excel must be closed as well. A running instance exits setup without any change.
-                processlist = Process.GetProcesses().Where(p => p.ProcessName == "excel").ToArray();
+                processlist = Process.GetProcesses().Where(p => string.Equals(p.ProcessName, "excel", StringComparison.OrdinalIgnoreCase)).ToArray();
 
                 if (processlist.Length != 0)
                 {
