@@ -7,6 +7,8 @@ namespace RalviNix
     /// Finds the CAD programs installed on this machine from the machine registry, native and
     /// WOW6432Node. Each install key lies two levels under its vendor key (release, then product
     /// or language) and gives an entry { name shown, program folder, registry key, version }.
+    /// The folder ends with one backslash, as the install joins it to file names; a key without
+    /// a version value gives null there.
     /// </summary>
     public static class CadFinder
     {
@@ -16,7 +18,6 @@ namespace RalviNix
             new[] { @"Autodesk\AutoCAD", "AutoCAD" },
             new[] { @"Bricsys\BricsCAD", "BricsCAD" },
             new[] { @"ProgeSOFT\progeCAD", "progeCAD" },
-            new[] { @"ITC\IntelliCAD", "IntelliCAD" },
             new[] { @"ZWSOFT\ZWCAD", "ZWCAD" },
         };
         private static readonly string[] FolderValues = { "AcadLocation", "InstallDir", "Location", "InstallPath" };
@@ -41,7 +42,7 @@ namespace RalviNix
                                 continue;
                             }
                             string name = RFunct.ReadValue(Registry.LocalMachine, key, "ProductName") ?? vendor[1] + " " + release + " (" + product + ")";
-                            found.Add(new[] { name, folder.TrimEnd('\\'), key, FirstValue(key, VersionValues) ?? string.Empty });
+                            found.Add(new[] { name, folder.TrimEnd('\\') + "\\", key, FirstValue(key, VersionValues) });
                         }
                     }
                 }

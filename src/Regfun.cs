@@ -36,9 +36,10 @@ namespace RalviNix
                 }
                 AddTarget(Vars.PrintStyleFolder, RFunct.ReadValue(Registry.CurrentUser, key, styleValue), "SB20-2.ctb");
                 AddTarget(Vars.PrintConfigFiles, RFunct.ReadValue(Registry.CurrentUser, key, configValue), "IxdeRoTELE DWG To PDF.pc3");
+                AddTarget(Vars.PrintConfigFiles, RFunct.ReadValue(Registry.CurrentUser, key, configValue), bricscad ? "IxdeRo DWG To MEGA PDF BCAD.pc3" : "IxdeRo DWG To MEGA PDF ACAD.pc3");
                 if (!bricscad)
                 {
-                    AddTarget(Vars.PrintConfigFiles, RFunct.ReadValue(Registry.CurrentUser, key, "PrinterDescDir"), "IxdeRoTELE DWG To PDF.pmp");
+                    AddTarget(Vars.PrintConfigFiles, RFunct.ReadValue(Registry.CurrentUser, key, "PrinterDescDir"), "IxdeRo DWG To MEGA PDF ACAD.pmp");
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace RalviNix.Tests
             using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key))
             {
                 if (folder != null) k.SetValue(folderName, folder);
-                k.SetValue(versionName, version);
+                if (version != null) k.SetValue(versionName, version);
                 if (productName != null) k.SetValue("ProductName", productName);
             }
         }
@@ -36,15 +36,18 @@ namespace RalviNix.Tests
             Seed(acad, "AcadLocation", @"C:\Program Files\Autodesk\AutoCAD 2022\", "Release", "24.1.51.0", "AutoCAD 2022 - English");
             Seed(bcad, "InstallDir", @"C:\Program Files (x86)\Bricsys\BricsCAD V24 en_US", "FullVersion", "24.1.06", null);
             Seed(pcad, "Location", @"C:\Program Files\progeCAD 2018 Professional SVE", "Version", "18.0.8.13", "progeCAD 2018 Professional SVE");
+            string pcadEng = @"SOFTWARE\ProgeSOFT\progeCAD\" + release + @"\progeCAD 2018 Professional:ENG";
+            Seed(pcadEng, "Location", @"C:\Program Files\progeCAD 2018 Professional ENG", "Version", null, "progeCAD 2018 Professional ENG");
             Seed(@"SOFTWARE\Autodesk\AutoCAD\" + release + @"\ACAD-5102:409", "AcadLocation", null, "Release", "24.1.51.0", "AutoCAD without folder");
 
             // Mono gives subkey names in lower case, Windows as written: keys compare without case.
             var found = CadFinder.Find().Cast<string[]>().Where(e => e[2].ToLower().Contains(release.ToLower())).ToList();
 
-            Assert.Equal(3, found.Count);
-            Assert.Contains(found, e => e.SequenceEqual(new[] { "AutoCAD 2022 - English", @"C:\Program Files\Autodesk\AutoCAD 2022", acad, "24.1.51.0" }, StringComparer.OrdinalIgnoreCase));
-            Assert.Contains(found, e => e.SequenceEqual(new[] { "BricsCAD " + release + " (en_US)", @"C:\Program Files (x86)\Bricsys\BricsCAD V24 en_US", bcad, "24.1.06" }, StringComparer.OrdinalIgnoreCase));
-            Assert.Contains(found, e => e.SequenceEqual(new[] { "progeCAD 2018 Professional SVE", @"C:\Program Files\progeCAD 2018 Professional SVE", pcad, "18.0.8.13" }, StringComparer.OrdinalIgnoreCase));
+            Assert.Equal(4, found.Count);
+            Assert.Contains(found, e => e.SequenceEqual(new[] { "AutoCAD 2022 - English", @"C:\Program Files\Autodesk\AutoCAD 2022\", acad, "24.1.51.0" }, StringComparer.OrdinalIgnoreCase));
+            Assert.Contains(found, e => e.SequenceEqual(new[] { "BricsCAD " + release + " (en_US)", @"C:\Program Files (x86)\Bricsys\BricsCAD V24 en_US\", bcad, "24.1.06" }, StringComparer.OrdinalIgnoreCase));
+            Assert.Contains(found, e => e.SequenceEqual(new[] { "progeCAD 2018 Professional SVE", @"C:\Program Files\progeCAD 2018 Professional SVE\", pcad, "18.0.8.13" }, StringComparer.OrdinalIgnoreCase));
+            Assert.Contains(found, e => e.SequenceEqual(new[] { "progeCAD 2018 Professional ENG", @"C:\Program Files\progeCAD 2018 Professional ENG\", pcadEng, null }, StringComparer.OrdinalIgnoreCase));
             Assert.Contains("wow6432node", found.Single(e => e[0].StartsWith("BricsCAD", StringComparison.OrdinalIgnoreCase))[2].ToLower());
         }
     }

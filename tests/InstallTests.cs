@@ -41,6 +41,7 @@ namespace RalviNix.Tests
             RFunct.WriteValue(Registry.CurrentUser, general, "ACAD", @"C:\Support;");
             RFunct.WriteValue(Registry.CurrentUser, general, "PrinterStyleSheetDir", @"C:\Plot Styles");
             RFunct.WriteValue(Registry.CurrentUser, general, "PrinterConfigDir", @"C:\Plotters");
+            RFunct.WriteValue(Registry.CurrentUser, general, "PrinterDescDir", @"C:\Plotters\PMP Files");
             string installKey = root.Replace(@"Software\", @"Software\WOW6432Node\") + @"\Autodesk\AutoCAD\R24.1\ACAD-5101:409";
 
             new Regfun().doInstall(@"C:\Program Files\AutoCAD", installKey);
@@ -48,7 +49,7 @@ namespace RalviNix.Tests
 
             Assert.Equal(@"C:\Support;" + folder + ";", RFunct.ReadValue(Registry.CurrentUser, general, "ACAD"));
             Assert.Equal(new[] { @"C:\Plot Styles\SB20-2.ctb" }, Vars.PrintStyleFolder);
-            Assert.Equal(new[] { @"C:\Plotters\IxdeRoTELE DWG To PDF.pc3" }, Vars.PrintConfigFiles);
+            Assert.Equal(new[] { @"C:\Plotters\IxdeRoTELE DWG To PDF.pc3", @"C:\Plotters\IxdeRo DWG To MEGA PDF ACAD.pc3", @"C:\Plotters\PMP Files\IxdeRo DWG To MEGA PDF ACAD.pmp" }, Vars.PrintConfigFiles);
         }
 
         private void SeedEarlierVersion(string serialKey)
