@@ -67,7 +67,7 @@ namespace RalviNix
                 if (!folderControl(Vars.IxdeRopath))
                 {
                     MessageBox.Show("Error: Unable to Create " + Vars.IxdeRopath.ToString() + " Folder", Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
-                    Environment.Exit(0);
+                    Environment.Exit(1);
                 }
                 Class.LogBL.WriteLog("Installerar...");
                 Vars.meupaths = new List<string>();
@@ -272,6 +272,7 @@ namespace RalviNix
                     uithread.Start();
                     Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\" + name + "...");
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + new FileInfo(Vars.IxdeRopath.ToString() + "\\" + name).FullName);
+                    int copied = incr;
                     uithread = new System.Threading.Thread((() =>
                     {
                         // Progress is the running count over every file this method may extract:
@@ -280,7 +281,7 @@ namespace RalviNix
                         // / 933 ≈ 48.2. When the printer is already installed, the three driver
                         // lists are emptied at line 239, so the bar reaches exactly 100 at the
                         // last main file.
-                        SetProgressBarValue(uiprogress.progressBar1, ((incr * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
@@ -288,6 +289,7 @@ namespace RalviNix
                     {
                         UpdateProgressLayout(uiprogress);
                     }));
+                    uithread.Start();
                 }
                 uithread = new System.Threading.Thread((() =>
                 {
@@ -452,7 +454,7 @@ namespace RalviNix
                                 // The startup element is rewritten only when it is absent, when
                                 // useLegacyV2RuntimeActivationPolicy is present and not "true", or
                                 // when its first child is not supportedRuntime. A version
-                                // attribute other than v4.0 on the element also counts.
+                                // attribute other than v4.0 on that child also counts.
                                 if (startupList.Count != 0)
                                 {
                                     XmlAttribute startupAtt = startupList[0].Attributes["useLegacyV2RuntimeActivationPolicy"];
@@ -462,7 +464,7 @@ namespace RalviNix
                                     }
                                     if (startupList[0].ChildNodes[0] != null && startupList[0].ChildNodes[0].Name.ToLower() == "supportedruntime")
                                     {
-                                        XmlAttribute supportedList = startupList[0].Attributes["version"];
+                                        XmlAttribute supportedList = startupList[0].ChildNodes[0].Attributes["version"];
                                         if (supportedList != null && supportedList.Value.ToLower() != "v4.0")
                                         {
                                             checkRef = true;
@@ -559,7 +561,7 @@ namespace RalviNix
                                 }
                                 if (startupList[0].ChildNodes[0] != null && startupList[0].ChildNodes[0].Name.ToLower() == "supportedruntime")
                                 {
-                                    XmlAttribute supportedList = startupList[0].Attributes["version"];
+                                    XmlAttribute supportedList = startupList[0].ChildNodes[0].Attributes["version"];
                                     if (supportedList != null && supportedList.Value.ToLower() != "v4.0")
                                     {
                                         checkRef = true;
@@ -801,10 +803,10 @@ namespace RalviNix
                         isProgeCAD = false;
                         wsscriptname = "on_doc_load.lsp";
                         string wsscriptname1 = "on_start.lsp";
-                        // For BricsCAD the rename happens only when both files exist. A leftover
+                        // For BricsCAD the rename happens whenever the source exists. A leftover
                         // target is replaced, and when the source was already consumed nothing is
                         // done.
-                        if (File.Exists(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF_acad2014.pc3") && File.Exists(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3")) { File.Delete(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3"); File.Move(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF_acad2014.pc3", Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3"); }
+                        if (File.Exists(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF_acad2014.pc3")) { File.Delete(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3"); File.Move(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF_acad2014.pc3", Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3"); }
                         if (Vars.Is64BitOperatingSystem && !checkedIndexItem[2].ToLower().Contains("wow6432node"))
                         {
                             if (checkedIndexItem[2].ToLower().Contains("v17"))
@@ -1288,9 +1290,10 @@ namespace RalviNix
                             }));
                             uithread.Start();
                             Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\" + name + "...");
+                            int copied = incr;
                             uithread = new System.Threading.Thread((() =>
                             {
-                                SetProgressBarValue(uiprogress.progressBar1, ((incr * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0);
+                                SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0);
                             }));
                             uithread.Start();
                             incr = incr + 1;
@@ -1298,6 +1301,7 @@ namespace RalviNix
                             {
                                 UpdateProgressLayout(uiprogress);
                             }));
+                            uithread.Start();
                         }
                         // The ProgeCAD script builder needs the same trailing separator rule
                         // before the escaped path is built.
@@ -1475,12 +1479,14 @@ namespace RalviNix
                             while (!fileINIFO2.Exists)
                             {
                                 System.Threading.Thread.Sleep(100);
+                                fileINIFO2.Refresh();
                             }
                             // This loop also has no timeout. It blocks until the add-on .dll named
                             // by vvsfilename exists in the add-on folder.
                             while (!fileINIFO3.Exists)
                             {
                                 System.Threading.Thread.Sleep(100);
+                                fileINIFO3.Refresh();
                             }
                             // r17 drops the menu just moved in and renames the _icad_2017 menu to
                             // the common name instead. Both branches delete the leftover
@@ -2009,9 +2015,10 @@ namespace RalviNix
                     Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\" + name + "...");
 
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + new FileInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\" + name).FullName);
+                    int copied = incr;
                     uithread = new System.Threading.Thread((() =>
                     {
-                        SetProgressBarValue(uiprogress.progressBar1, ((incr * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
@@ -2019,6 +2026,7 @@ namespace RalviNix
                     {
                         UpdateProgressLayout(uiprogress);
                     }));
+                    uithread.Start();
                 }
                 dir = new DirectoryInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver");
                 dir.Create();
@@ -2034,9 +2042,10 @@ namespace RalviNix
                     Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\" + name + "...");
 
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + new FileInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\" + name).FullName);
+                    int copied = incr;
                     uithread = new System.Threading.Thread((() =>
                     {
-                        SetProgressBarValue(uiprogress.progressBar1, ((incr * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
@@ -2044,6 +2053,7 @@ namespace RalviNix
                     {
                         UpdateProgressLayout(uiprogress);
                     }));
+                    uithread.Start();
                 }
 
                 dir = new DirectoryInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\X64");
@@ -2060,9 +2070,10 @@ namespace RalviNix
                     Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\X64\\" + name + "...");
 
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + new FileInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\X64\\" + name).FullName);
+                    int copied = incr;
                     uithread = new System.Threading.Thread((() =>
                     {
-                        SetProgressBarValue(uiprogress.progressBar1, ((incr * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
@@ -2070,6 +2081,7 @@ namespace RalviNix
                     {
                         UpdateProgressLayout(uiprogress);
                     }));
+                    uithread.Start();
                 }
                 dir = new DirectoryInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter");
                 if (!dir.Exists) dir.Create();

@@ -57,7 +57,7 @@ namespace RalviNix
                 if (!folderControl(Vars.IxdeRopath))
                 {
                     System.Windows.MessageBox.Show("Error: Unable to Create " + Vars.IxdeRopath.ToString() + " Folder", Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
-                    Environment.Exit(0);
+                    Environment.Exit(1);
                 }
                 LogBL.WriteLog("Installerar...");
                 Vars.meupaths = new List<string>();
@@ -1610,7 +1610,8 @@ namespace RalviNix
                     LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\" + name + "...");
                     // Percent done is i * 100 / Files.Length. For example, with 1,000 names and i
                     // = 250 the bar is set to 25.
-                    th = new Thread(delegate () { SetProgressBarValue(progressbar, (i * 100d / Files.Length) * 1d); });
+                    int copied = i;
+                    th = new Thread(delegate () { SetProgressBarValue(progressbar, (copied * 100d / Files.Length) * 1d); });
                     th.Start();
                     i++;
                 }
@@ -1830,7 +1831,7 @@ namespace RalviNix
 
                                     if (startupNodes[0].ChildNodes[0] != null && startupNodes[0].ChildNodes[0].Name.ToLower() == "supportedruntime")
                                     {
-                                        XmlAttribute supportedRuntimeAttribute = startupNodes[0].Attributes["version"];
+                                        XmlAttribute supportedRuntimeAttribute = startupNodes[0].ChildNodes[0].Attributes["version"];
                                         if (supportedRuntimeAttribute != null && supportedRuntimeAttribute.Value.ToLower() != "v4.0")
                                         {
                                             IsUpdated = true;
@@ -1937,7 +1938,7 @@ namespace RalviNix
 
                                 if (startupNodes[0].ChildNodes[0] != null && startupNodes[0].ChildNodes[0].Name.ToLower() == "supportedruntime")
                                 {
-                                    XmlAttribute supportedRuntimeAttribute = startupNodes[0].Attributes["version"];
+                                    XmlAttribute supportedRuntimeAttribute = startupNodes[0].ChildNodes[0].Attributes["version"];
                                     if (supportedRuntimeAttribute != null && supportedRuntimeAttribute.Value.ToLower() != "v4.0")
                                     {
                                         IsUpdated = true;
@@ -2175,10 +2176,9 @@ namespace RalviNix
                         isProgeCAD = false;
                         loadfile = "on_doc_load.lsp";
 
-                        // The generic .pc3 is replaced only when both files are present. This
-                        // differs from the AutoCAD branches, which check only the source.
-                        if(System.IO.File.Exists(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF_acad2014.pc3") && 
-                            System.IO.File.Exists(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3"))
+                        // The generic .pc3 is replaced whenever the source is present, as in the
+                        // AutoCAD branches.
+                        if(System.IO.File.Exists(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF_acad2014.pc3"))
                         {
                             File.Delete(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3");
                             File.Move(Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF_acad2014.pc3", Vars.IxdeRopath.ToString() + "\\IxdeRoTELE DWG To PDF.pc3");
@@ -2707,7 +2707,8 @@ namespace RalviNix
                             th = new Thread(delegate () { UpdateProgress(progresslbl, "Kopiera filer: " + name + "..."); });
                             th.Start();
                             LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\" + name + "...");
-                            th = new Thread(delegate () { SetProgressBarValue(progressbar, (i * 100d / Files.Length) * 1d); });
+                            int copied = i;
+                            th = new Thread(delegate () { SetProgressBarValue(progressbar, (copied * 100d / Files.Length) * 1d); });
                             th.Start();
                             i++;
                         }
@@ -2892,10 +2893,12 @@ namespace RalviNix
                             while (!fi3.Exists)
                             {
                                 Thread.Sleep(100);
+                                fi3.Refresh();
                             }
                             while (!fi5.Exists)
                             {
                                 Thread.Sleep(100);
+                                fi5.Refresh();
                             }
 
                             // r17 swaps in the _icad_2017 menu as the .mnu. Other releases delete
