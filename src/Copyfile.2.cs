@@ -76,9 +76,8 @@ namespace RalviNix
                         while ((entry = zipStream.GetNextEntry()) != null)
                         {
                             string directoryName = Path.GetDirectoryName(Path.Combine(outPath, entry.Name));
-                            // Directory entries only create folders. A file entry relies on its
-                            // folder already existing, which holds when the archive lists the
-                            // directory entry before the files inside it.
+                            // Directory entries only create folders. A file entry creates its
+                            // folder too, as archives often list no directory entry for it.
                             if (entry.IsDirectory)
                             {
                                 if (!Directory.Exists(directoryName))
@@ -87,6 +86,7 @@ namespace RalviNix
                             else
                             {
                                 string fileName = entry.Name;
+                                Directory.CreateDirectory(directoryName);
                                 // File.Create overwrites an existing file of the same name, so
                                 // unpacking again replaces earlier output.
                                 using (var streamWriter = File.Create(Path.Combine(outPath, fileName)))
@@ -116,6 +116,8 @@ namespace RalviNix
             }
             catch (Exception)
             {
+                // An error ends the extraction and goes on to the caller.
+                throw;
             }
         }
 
@@ -147,12 +149,12 @@ namespace RalviNix
                 }
                 catch (System.IO.IOException ex)
                 {
-                    // A locked file during repair ends the whole process with exit code 0 after
+                    // A locked file during repair ends the whole process with exit code 1 after
                     // the message. Outside repair, only this file is skipped.
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -182,16 +184,18 @@ namespace RalviNix
             }
 
 
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
                 // The target is opened before the resource is looked up, so an empty file is
                 // already created even when no resource matches.
-                FileStream writestream = file.OpenWrite();
+                writestream = file.OpenWrite();
                 // Resources are looked up in a fixed order. Every file is tried in the Brand
                 // folder first. A .dwg then falls back to dwg and then to symbols, and a .slb
                 // falls back to slides. With setupname "S" and "a.dwg" the names tried are
                 // "S.Brand.a.dwg", "S.dwg.a.dwg" and "S.symbols.a.dwg".
-                Stream stream = curAssembly.GetManifestResourceStream(Vars.setupname + ".Brand." + fileName);
+                stream = curAssembly.GetManifestResourceStream(Vars.setupname + ".Brand." + fileName);
                 // The nested check repeats the extension test. The symbols lookup is reached only
                 // for .dwg names that were found in neither Brand nor dwg.
                 if (fileName.EndsWith(".dwg") && stream == null)
@@ -220,8 +224,7 @@ namespace RalviNix
                     writestream.Write(buffer, 0, len);
                 }
 
-                // The streams are closed only on the success path. An exception while copying
-                // leaves them to be finalized.
+                // The streams are closed here, and by the finally block when the copy fails.
                 writestream.Close();
                 stream.Close();
             }
@@ -229,6 +232,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return;
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
             // This log line is written only when the copy succeeded, so a missing end entry in the
             // log marks a failed file.
@@ -262,7 +270,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -277,12 +285,14 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
+                writestream = file.OpenWrite();
                 // The resource prefix is fixed to RalviNix rather than taken from Vars.setupname,
                 // so these files must be embedded under that namespace.
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2015." + fileName);
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2015." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -298,6 +308,11 @@ namespace RalviNix
             {
                 // A copy failure is only reported, and the caller continues with the next file.
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -323,7 +338,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -338,10 +353,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2023." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2023." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -356,6 +373,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -381,7 +403,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -396,10 +418,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2024." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2024." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -414,6 +438,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -439,7 +468,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -454,10 +483,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.DHacad." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.DHacad." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -472,6 +503,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -497,7 +533,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -512,10 +548,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2017." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2017." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -530,6 +568,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -555,7 +598,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -570,10 +613,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2018." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2018." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -588,6 +633,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -613,7 +663,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -628,10 +678,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2019." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2019." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -646,6 +698,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -671,7 +728,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -686,10 +743,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2020." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2020." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -704,6 +763,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -729,7 +793,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -744,10 +808,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2021." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2021." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -762,6 +828,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -787,7 +858,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -802,10 +873,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.acad2022." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.acad2022." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -820,6 +893,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
 
@@ -846,7 +924,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -861,10 +939,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.bcad." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.bcad." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -879,6 +959,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -904,7 +989,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -919,10 +1004,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.bcadV17." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.bcadV17." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -937,6 +1024,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
         /// <summary>
@@ -962,7 +1054,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -977,10 +1069,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream writestream = null;
+            Stream stream = null;
             try
             {
-                FileStream writestream = file.OpenWrite();
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.bcadV18." + fileName);
+                writestream = file.OpenWrite();
+                stream = curAssembly.GetManifestResourceStream("RalviNix.bcadV18." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int len;
@@ -995,6 +1089,11 @@ namespace RalviNix
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + ex.Message, Vars.syvetiaVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (writestream != null) writestream.Close();
+                if (stream != null) stream.Close();
             }
         }
 

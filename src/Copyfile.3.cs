@@ -41,9 +41,9 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        // Exit ends the whole setup process at once, with exit code 0. No later
+                        // Exit ends the whole setup process at once, with exit code 1. No later
                         // file is copied and no finally block in the callers runs.
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -61,15 +61,17 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
                 // The file was deleted above, so OpenWrite creates it fresh. If the folder is
                 // read-only for this user, the exception is caught below.
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // The manifest resource name must match the embedded name exactly, including case.
                 // If no resource has this name, GetManifestResourceStream returns null and the
                 // Read below throws into the catch.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV19." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV19." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 // Read returns 0 only at the end of the stream, and it may return fewer than 4096
@@ -90,6 +92,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -114,7 +121,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -130,12 +137,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the bcadV20 resource folder. fileName must be the name as embedded
                 // under that folder.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV20." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV20." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -149,6 +158,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -173,7 +187,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -189,12 +203,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the bcadV23 resource folder. fileName must be the name as embedded
                 // under that folder.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV23." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV23." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -208,6 +224,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -232,7 +253,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -248,12 +269,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the bcadV24 resource folder. fileName must be the name as embedded
                 // under that folder.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV24." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV24." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -267,6 +290,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -291,7 +319,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -307,12 +335,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the bcadV22 resource folder. fileName must be the name as embedded
                 // under that folder.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV22." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV22." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -326,6 +356,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -350,7 +385,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -366,12 +401,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the bcadV21 resource folder. fileName must be the name as embedded
                 // under that folder.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV21." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.bcadV21." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -385,6 +422,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -410,7 +452,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -426,12 +468,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // The prefix comes from Vars.setupname rather than a fixed string. It must equal
                 // the prefix the embedded resources actually carry, or the stream is null.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".Class." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".Class." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -445,6 +489,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -469,7 +518,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -485,11 +534,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the icad2017 resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2017." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2017." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -503,6 +554,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -527,7 +583,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -543,11 +599,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the icad2018 resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2018." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2018." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -561,6 +619,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -585,7 +648,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -601,11 +664,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the icad2019 resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2019." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2019." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -619,6 +684,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -643,7 +713,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -659,11 +729,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the icad2020 resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2020." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2020." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -677,6 +749,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -701,7 +778,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -717,11 +794,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the icad2021 resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2021." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2021." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -735,6 +814,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -759,7 +843,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -775,11 +859,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the icad2022 resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2022." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2022." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -793,6 +879,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -817,7 +908,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -833,11 +924,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the icad2024 resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2024." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2024." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -851,6 +944,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -875,7 +973,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -891,11 +989,13 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // Reads from the zwcad resource folder under the Vars.setupname prefix.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".zwcad." + fileName);
+                inStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".zwcad." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -909,6 +1009,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -937,7 +1042,7 @@ namespace RalviNix
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
                         // A locked PDF writer file during a repair ends setup here, just as the
                         // CAD copies do.
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -953,12 +1058,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // The resource prefix is fixed, not taken from Vars.setupname, so renaming the
                 // setup does not change it.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.IxdeRoPDFWriter." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.IxdeRoPDFWriter." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -972,6 +1079,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
 
@@ -996,7 +1108,7 @@ namespace RalviNix
                     {
                         System.Windows.MessageBox.Show("Reparation av installation misslyckades " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                        System.Environment.Exit(0);
+                        System.Environment.Exit(1);
                     }
                     else
                     {
@@ -1012,12 +1124,14 @@ namespace RalviNix
                     return;
                 }
             }
+            System.IO.FileStream outStream = null;
+            System.IO.Stream inStream = null;
             try
             {
-                System.IO.FileStream outStream = targetFile.OpenWrite();
+                outStream = targetFile.OpenWrite();
                 // The Driver segment is part of the embedded name. A file placed directly in the
                 // PDF writer folder is not found by this method.
-                System.IO.Stream inStream = curAssembly.GetManifestResourceStream("RalviNix.IxdeRoPDFWriter.Driver." + fileName);
+                inStream = curAssembly.GetManifestResourceStream("RalviNix.IxdeRoPDFWriter.Driver." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = inStream.Read(buffer, 0, 4096)) > 0)
@@ -1031,6 +1145,11 @@ namespace RalviNix
             {
                 System.Windows.MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + i.Message, Vars.vvsdirektVersion,
                         System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+            }
+            finally
+            {
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
             }
         }
     }

@@ -23,12 +23,12 @@ namespace RalviNix
                 }
                 catch (IOException e)
                 {
-                    // In repair mode a locked file ends the whole setup with exit code 0;
+                    // In repair mode a locked file ends the whole setup with exit code 1;
                     // otherwise the user is warned and the existing copy stays in place.
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else
                     {
@@ -43,11 +43,13 @@ namespace RalviNix
                 }
             }
             // A failure while writing only shows a message, and the setup continues.
+            FileStream fs = null;
+            Stream stream = null;
             try
             {
-                FileStream fs = fi.OpenWrite();
+                fs = fi.OpenWrite();
 
-                Stream stream = curAssembly.GetManifestResourceStream("RalviNix.IxdeRoPDFWriter.Driver.X64." + fileName);
+                stream = curAssembly.GetManifestResourceStream("RalviNix.IxdeRoPDFWriter.Driver.X64." + fileName);
                 byte[] buffer = new byte[4096];
                 int len;
                 while ((len = stream.Read(buffer, 0, 4096)) > 0)
@@ -61,6 +63,11 @@ namespace RalviNix
             catch (System.Exception e)
             {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+            finally
+            {
+                if (fs != null) fs.Close();
+                if (stream != null) stream.Close();
             }
         }
 

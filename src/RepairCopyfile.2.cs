@@ -47,13 +47,13 @@ namespace RalviNix
                 catch (System.IO.IOException e)
                 {
                     // A locked file in repair mode ends the whole process through
-                    // Environment.Exit(0). No later files are copied, and the exit code is 0 even
-                    // though the repair failed.
+                    // Environment.Exit(1). No later files are copied, and the exit code tells that
+                    // the repair failed.
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -100,15 +100,17 @@ namespace RalviNix
                 }
 
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
                 // The file was just deleted or did not exist, so OpenWrite creates it fresh at the
                 // target path.
-                FileStream outFile = fi.OpenWrite();
+                outFile = fi.OpenWrite();
                 // Manifest resource names are the root namespace plus the project folder path,
                 // joined with dots. A file in folder Brand is therefore found under Vars.setupname
                 // + ".Brand." + fileName. Brand is always tried first, for every extension.
-                Stream iStrm = curAssembly.GetManifestResourceStream(Vars.setupname + ".Brand." + fileName);
+                iStrm = curAssembly.GetManifestResourceStream(Vars.setupname + ".Brand." + fileName);
                 // A .dwg file missing from Brand is looked up next in the dwg folder and then in
                 // the symbols folder, in that order. If the same name exists in more than one
                 // folder, the first match wins. EndsWith is case-sensitive here, so "X.DWG" gets
@@ -141,8 +143,8 @@ namespace RalviNix
                     outFile.Write(buffer, 0, size);
 
                 }
-                // The output is closed before the resource stream. Both are closed only on this
-                // success path.
+                // The output is closed before the resource stream. On a failure the finally block
+                // closes both.
                 outFile.Close();
                 iStrm.Close();
 
@@ -156,6 +158,11 @@ namespace RalviNix
                 MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
             // This line is only reached after a finished copy. Every early return above skips it,
             // so a missing end entry in the log marks a file that was not copied.
@@ -188,12 +195,12 @@ namespace RalviNix
                 {
 
                     // As in readRes, a locked file in repair mode ends the process with exit code
-                    // 0. Outside repair mode the method only reports it and returns.
+                    // 1. Outside repair mode the method only reports it and returns.
                     if (Vars.IsRepairMode == InstallMode.Repair)
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -214,12 +221,14 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
+                outFile = fi.OpenWrite();
                 // Only the acad2015 folder is searched, with no fallback to other folders,
                 // whatever the file extension.
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2015." + fileName);
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2015." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -239,6 +248,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
 
@@ -266,7 +280,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -284,10 +298,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2023." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2023." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -305,6 +321,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
 
@@ -332,7 +353,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -350,10 +371,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.DHacad." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.DHacad." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -371,6 +394,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
 
@@ -398,7 +426,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -416,10 +444,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2017." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2017." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -437,6 +467,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         } 
         /// <summary>
@@ -463,7 +498,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -481,10 +516,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2018." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2018." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -502,6 +539,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -528,7 +570,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -546,10 +588,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2019." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2019." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -567,6 +611,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -593,7 +642,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -611,10 +660,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2020." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2020." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -632,6 +683,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -658,7 +714,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -676,10 +732,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2021." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2021." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -697,6 +755,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -723,7 +786,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -741,10 +804,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2022." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2022." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -762,6 +827,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -788,7 +858,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -806,10 +876,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2024." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.acad2024." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -827,6 +899,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -853,7 +930,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -871,10 +948,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcad." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcad." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -892,6 +971,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -918,7 +1002,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -936,10 +1020,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV17." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV17." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -957,6 +1043,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -983,7 +1074,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -1001,10 +1092,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV18." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV18." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -1022,6 +1115,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -1048,7 +1146,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -1066,10 +1164,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV19." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV19." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -1087,6 +1187,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
         /// <summary>
@@ -1113,7 +1218,7 @@ namespace RalviNix
                     {
                         MessageBox.Show("Reparation av installation misslyckades " + e.Message, Vars.vvsdirektVersion,
                             MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
 
                     }
                     else
@@ -1131,10 +1236,12 @@ namespace RalviNix
                     return;
                 }
             }
+            FileStream outFile = null;
+            Stream iStrm = null;
             try
             {
-                FileStream outFile = fi.OpenWrite();
-                Stream iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV20." + fileName);
+                outFile = fi.OpenWrite();
+                iStrm = curAssembly.GetManifestResourceStream("RalviNix.bcadV20." + fileName);
                 byte[] buffer = new byte[4096];
                 int size;
 
@@ -1152,6 +1259,11 @@ namespace RalviNix
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion,
                 MessageBoxButton.OK, MessageBoxImage.Information);
 
+            }
+            finally
+            {
+                if (outFile != null) outFile.Close();
+                if (iStrm != null) iStrm.Close();
             }
         }
     }

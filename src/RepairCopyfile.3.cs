@@ -37,12 +37,12 @@ namespace RalviNix
                 } catch (System.IO.IOException e3) {
 
                     // A locked or in-use file raises IOException. In repair mode this ends the
-                    // whole process with exit code 0 after the error box, so the remaining files
+                    // whole process with exit code 1 after the error box, so the remaining files
                     // of the run are not written. In other modes only this file is skipped and the
                     // old copy stays.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -56,13 +56,15 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
                 // The destination is created before the resource is looked up. If the lookup
                 // fails, an empty file is left at desPath.
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV21." + fileName);
+                curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV21." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -80,6 +82,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -109,7 +114,7 @@ namespace RalviNix
                     // file and keep the old copy.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -123,11 +128,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV22." + fileName);
+                curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV22." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -140,6 +147,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -169,7 +179,7 @@ namespace RalviNix
                     // method returns without writing.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -183,11 +193,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV23." + fileName);
+                curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV23." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -200,6 +212,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -228,7 +243,7 @@ namespace RalviNix
                     // method returns without writing.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -242,11 +257,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV24." + fileName);
+                curFile = curAssembly.GetManifestResourceStream("RalviNix.bcadV24." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -259,6 +276,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -290,7 +310,7 @@ namespace RalviNix
                     // return and leave the existing file untouched.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message + " " + e3.StackTrace, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -304,11 +324,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".Class." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".Class." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -321,6 +343,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message + " " + e.StackTrace, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -350,7 +375,7 @@ namespace RalviNix
                     // method returns and the old file stays.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -364,13 +389,15 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
                 // Opening before the lookup means a wrong fileName still leaves an empty
                 // destination file.
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2017." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2017." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -383,6 +410,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -411,7 +441,7 @@ namespace RalviNix
                     // Exits the program only in repair mode.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -425,11 +455,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2018." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2018." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -442,6 +474,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -470,7 +505,7 @@ namespace RalviNix
                     // Exits the program only in repair mode.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -484,11 +519,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2019." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2019." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -501,6 +538,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -529,7 +569,7 @@ namespace RalviNix
                     // Exits the program only in repair mode.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -543,11 +583,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2020." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2020." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -560,6 +602,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -588,7 +633,7 @@ namespace RalviNix
                     // Exits the program only in repair mode.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -602,11 +647,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2021." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2021." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -619,6 +666,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -647,7 +697,7 @@ namespace RalviNix
                     // Exits the program only in repair mode.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -661,11 +711,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2022." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2022." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -678,6 +730,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -706,7 +761,7 @@ namespace RalviNix
                     // Exits the program only in repair mode.
                     if (Vars.IsRepairMode == InstallMode.Repair) {
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -720,11 +775,13 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2024." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".icad2024." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -737,6 +794,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
@@ -767,7 +827,7 @@ namespace RalviNix
                     if (Vars.IsRepairMode == InstallMode.Repair) {
 
                         MessageBox.Show("Reparation av installation misslyckades " + e3.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Error);
-                        Environment.Exit(0);
+                        Environment.Exit(1);
                     }
                     else {
 
@@ -781,13 +841,15 @@ namespace RalviNix
                 }
             }
 
+            FileStream fileStream = null;
+            Stream curFile = null;
             try {
 
                 // The destination is created before the lookup, so a missing resource leaves an
                 // empty file.
-                FileStream fileStream = fileInfo.OpenWrite();
+                fileStream = fileInfo.OpenWrite();
                 //get the building file as a resource file.
-                Stream curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".zwcad." + fileName);
+                curFile = curAssembly.GetManifestResourceStream(Vars.setupname + ".zwcad." + fileName);
 
                 byte[] buffer = new byte[4096];
                 int bytesRead;
@@ -800,6 +862,9 @@ namespace RalviNix
 
             } catch (Exception e) {
                 MessageBox.Show("Användaren behöver fulla systemrättigheter till: " + e.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Information);
+            } finally {
+                if (fileStream != null) fileStream.Close();
+                if (curFile != null) curFile.Close();
             }
         }
 
