@@ -89,6 +89,7 @@ namespace RalviNix
             {
                 Vars.IxdeRopath = string.Empty;
             }
+            if (regKeyLocalMachineComputer != null) regKeyLocalMachineComputer.Close();
 
             if (Vars.IxdeRopath != "")
             {
@@ -271,6 +272,7 @@ namespace RalviNix
                     btn_Browse.IsEnabled = true;
                     this.txt_path.IsEnabled = true;
                 }
+                if (regKeyLocalMachineComputer != null) regKeyLocalMachineComputer.Close();
             }
 
 
@@ -412,17 +414,21 @@ namespace RalviNix
         /// <param name="e"></param>
         private void txt_path_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-            // Keeps exactly one trailing backslash and collapses doubled separators. Setting Text
-            // here raises this handler again, and the second pass leaves the text unchanged, so it
-            // stops.
+            // Keeps exactly one trailing backslash and collapses doubled separators, except the
+            // leading pair of a network path. Setting Text here raises this handler again, and the
+            // second pass leaves the text unchanged, so it stops. Setting Text moves the caret to
+            // the start, so it is put back where the user was typing.
+            int caret = txt_path.CaretIndex;
+            string networkPrefix = txt_path.Text.StartsWith(@"\\") ? @"\" : string.Empty;
             if (!txt_path.Text.EndsWith(@"\"))
             {
-                this.txt_path.Text = txt_path.Text.Replace(@"\\", @"\") + @"\";
+                this.txt_path.Text = networkPrefix + txt_path.Text.Replace(@"\\", @"\") + @"\";
             }
             else
             {
-                this.txt_path.Text = txt_path.Text.Replace(@"\\", @"\");
+                this.txt_path.Text = networkPrefix + txt_path.Text.Replace(@"\\", @"\");
             }
+            this.txt_path.CaretIndex = Math.Min(caret, txt_path.Text.Length);
             Vars.IxdeRopath = this.txt_path.Text.ToString();
         }
 

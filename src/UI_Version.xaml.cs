@@ -159,7 +159,6 @@ namespace RalviNix
                     Vars.CanInstall = true;
                 }
             }
-            Vars.CanInstall = true;
             Vars.CheckUserRightsIsCompleted = true;
             SetEnableMainWindow_btn_Next(Vars.CanInstall);
         }
