@@ -52,6 +52,7 @@ namespace RalviNix
                     LogBL.WriteLog(isProgeCAD.ToString() + " " + Vars.Is64BitOperatingSystem.ToString());
                 }
                 RegistryKey keyTelepricerAddin = Registry.LocalMachine.OpenSubKey(keyAdvFan);
+                if (keyTelepricerAddin != null) keyTelepricerAddin.Close();
 
 
 
@@ -134,11 +135,13 @@ namespace RalviNix
             try
             {
                 RegistryKey rk = Registry.CurrentUser;
-                RegistryKey sk = rk.CreateSubKey(Vars.HKEY_CURRENT_USER_SETTINGS);
-                if (sk == null)
+                using (RegistryKey sk = rk.CreateSubKey(Vars.HKEY_CURRENT_USER_SETTINGS))
+                {
+                    if (sk == null)
+                        return true;
+                    sk.DeleteValue(KeyName);
                     return true;
-                sk.DeleteValue(KeyName);
-                return true;
+                }
             }
             catch (Exception ex)
             {
@@ -180,6 +183,7 @@ namespace RalviNix
                         catch (Exception ex)
                         {
                         }
+                        rw.Close();
                     }
                 }
                 return true;
