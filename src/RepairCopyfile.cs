@@ -1819,7 +1819,8 @@ namespace RalviNix
 
                                 // The startup element is left alone only if it already has the
                                 // legacy activation policy set to true and starts with a
-                                // supportedRuntime child. Otherwise it is removed and rebuilt.
+                                // supportedRuntime child for v4.0. Otherwise it is removed and
+                                // rebuilt.
                                 if (startupNodes.Count != 0)
                                 {
                                     XmlAttribute configurationAttribute = startupNodes[0].Attributes["useLegacyV2RuntimeActivationPolicy"];
