@@ -624,7 +624,6 @@ namespace RalviNix
                             readResDestAC2017("IxdeRoTELEgetApplicationStatus.dll", Vars.IxdeRopath.ToString() + "\\IxdeRoTELEgetApplicationStatus.dll", assembly);
                         AppendToRichTextBox(uiprogress.richtbk_Progress, "Extracting arx files ");
                         string existingContent = string.Empty;
-                        bool samefilecontent = false;
                         StringBuilder sb = new StringBuilder();
 
                         // The startup script lives in the program's Support folder. Its name was
@@ -950,7 +949,6 @@ namespace RalviNix
                         File.Copy(Vars.IxdeRopath.ToString() + "\\isocp2.shx", checkedIndexItem[1] + "\\Fonts\\isocp2.shx", true);
                         AppendToRichTextBox(uiprogress.richtbk_Progress, "Extracting brx files ");
                         string existingContent = string.Empty;
-                        bool samefilecontent = false;
                         StringBuilder sb = new StringBuilder();
 
                         // BricsCAD hooks go into two scripts in the program folder itself, not in
@@ -1676,7 +1674,6 @@ namespace RalviNix
                     }
 
                     configDoc.GetElementsByTagName("add")[1].Attributes["value"].Value = Vars.IxdeRopath.ToString();
-                    bool copyTeleVend = false;
                     // r18.2 and r11 map to group 2012, and every other listed code maps to 2013.
                     // "r19" also matches r19.0 and r19.1, so the order of tests decides nothing
                     // more here.
@@ -1688,7 +1685,6 @@ namespace RalviNix
                         || checkedIndexItem[2].ToLower().Contains("r19") || checkedIndexItem[2].ToLower().Contains("r17") || checkedIndexItem[2].ToLower().Contains("r18"))
                     {
                         configDoc.GetElementsByTagName("add")[2].Attributes["value"].Value = "2013";
-                        copyTeleVend = true;
                         if (!checkedIndexItem[1].ToLower().Contains("zwcad"))
                         {
                             // Plain tiutility.dll is re-extracted only for older non-ProgeCAD,

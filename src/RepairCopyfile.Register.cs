@@ -143,7 +143,7 @@ namespace RalviNix
                     return true;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -180,7 +180,7 @@ namespace RalviNix
                         {
                             rw.DeleteValue(KeyName);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                         }
                         rw.Close();
@@ -188,7 +188,7 @@ namespace RalviNix
                 }
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }

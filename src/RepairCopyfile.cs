@@ -2006,7 +2006,6 @@ namespace RalviNix
                             readResDestAC2017("IxdeRoTELEgetApplicationStatus.dll", Vars.IxdeRopath.ToString() + "\\IxdeRoTELEgetApplicationStatus.dll", myAssembly1);
 
                         string file = string.Empty;
-                        bool isva = false;
                         StringBuilder sb1 = new StringBuilder();
                         FileInfo fi1;
                         fi1 = new FileInfo(item[1] + "\\Support\\" + loadfile);
@@ -2370,7 +2369,6 @@ namespace RalviNix
                         File.Copy(Vars.IxdeRopath.ToString() + "\\isocp2.shx", item[1] + "\\Fonts\\isocp2.shx", true);
 
                         string file = string.Empty;
-                        bool isva = false;
                         StringBuilder sb1 = new StringBuilder();
                         FileInfo fi1;
                         // BricsCAD uses two startup files in the application folder root:
@@ -3088,7 +3086,6 @@ namespace RalviNix
                         document.GetElementsByTagName("add")[0].Attributes.GetNamedItem("value").Value = item[1].ToLower().Contains("progecad") ? "icad" : "acad";
                     }
                     document.GetElementsByTagName("add")[1].Attributes.GetNamedItem("value").Value = Vars.IxdeRopath.ToString();
-                    bool isChange = false;
                     // r18.2 and r11 get "2012". Every other listed release key gets "2013".
                     // BricsCAD is forced to "2013" just below in any case.
                     if (item[2].ToLower().Contains("r18.2") || item[2].ToLower().Contains("r11"))
@@ -3100,7 +3097,6 @@ namespace RalviNix
                         item[2].ToLower().Contains("r19") || item[2].ToLower().Contains("r17") || item[2].ToLower().Contains("r18"))
                     {
                         document.GetElementsByTagName("add")[2].Attributes.GetNamedItem("value").Value = "2013";
-                        isChange = true;
                         if (!item[1].ToLower().Contains("zwcad"))
                         {
                             // Only older AutoCAD releases get tiutility.dll again here. Newer and

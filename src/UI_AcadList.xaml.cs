@@ -53,7 +53,7 @@ namespace RalviNix
             Vars.AlreadyRegistered = RFunct.ReadValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "Registered");
             if (Vars.AlreadyRegistered != null && Vars.AlreadyRegistered.ToLower() == "true")
             {
-                string productversionfolder = "";
+                string productversionfolder;
                 // Looks up the folder of the current product version first, then falls back to the
                 // last three entries of vvsdirektVersionPrevious, newest first. The array needs at
                 // least three entries or the indexing throws.
@@ -381,7 +381,7 @@ namespace RalviNix
 
                 if (processlist.Length != 0)
                 {
-                    System.Windows.Forms.MessageBox.Show(@"Innan avinstallation av " + Vars.vvscaption + @" kan utföras måste " + (string)item[0] + @" stängas.");
+                    System.Windows.Forms.MessageBox.Show(@"Innan avinstallation av " + Vars.vvscaption + @" kan utföras måste " + item[0] + @" stängas.");
                     Environment.Exit(0);
                 }
 

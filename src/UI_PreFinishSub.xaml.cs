@@ -55,7 +55,6 @@ namespace RalviNix
         /// </summary>
         private void AppendToRichTextBox(RichTextBox richtxt, String msg)
         {
-            bool synk = true;
             if (msg == string.Empty)
             {
                 dispatcher.BeginInvoke(
@@ -84,7 +83,6 @@ namespace RalviNix
         /// </summary>
         private void SetEnableMainWindow_btn_Next(bool value)
         {
-            bool synk = true;
             dispatcher.BeginInvoke(
                         System.Windows.Threading.DispatcherPriority.Background,
                         new SendOrPostCallback(delegate

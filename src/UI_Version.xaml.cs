@@ -46,7 +46,6 @@ namespace RalviNix
         }
         private void AppendToRichTextBox(RichTextBox richtxt, String msg)
         {
-            bool synk = true;
             if (msg == string.Empty)
             {
                 dispatcher.BeginInvoke(
@@ -69,7 +68,6 @@ namespace RalviNix
         }
         private void SetEnableMainWindow_btn_Next(bool value)
         {
-            bool synk = true;
             dispatcher.BeginInvoke(
                         System.Windows.Threading.DispatcherPriority.Background,
                         new SendOrPostCallback(delegate
@@ -94,7 +92,6 @@ namespace RalviNix
             SBInfo1.AppendLine("Nuvarande användare har för låg behörighet för installation av \"" + Vars.vvscaption + "\".");
             SBInfo1.AppendLine("Ändra temporärt behörighet till för användare till Administrativa rättigheter och utför installation.");
             SBInfo1.AppendLine("När installationen är klar kan rättigheterna återställas till ursprunglig behörighetsnivå.");
-            System.Text.StringBuilder SBInfo2 = new System.Text.StringBuilder();
 
             bool hasWriteAccessLocalMachine = false;
             try
