@@ -21,7 +21,7 @@ namespace RalviNix
             try
             {
                 dispatcher = _dispatcher;
-                Regfun rigobj = new Regfun();
+                Regfun regfun = new Regfun();
                 // The print configuration list starts empty each call. The copy loop near the end
                 // reads it, so it is expected to be filled by code run during this call.
                 Vars.PrintConfigFiles = new List<string>();
@@ -258,7 +258,7 @@ namespace RalviNix
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 string[] resources = assembly.GetManifestResourceNames();
 
-                var fileListt = new ArrayList();
+                var inFileLines = new ArrayList();
                 int incr = 1;
                 // Every main file is extracted into the add-on folder before any per-program step,
                 // because those steps move, rename and copy these files.
@@ -297,19 +297,19 @@ namespace RalviNix
                 }));
                 AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer färdig");
 
-                foreach (int itempostion in Vars.checkedIndex)
+                foreach (int itemPosition in Vars.checkedIndex)
                 {
-                    string[] pathitem = (string[])Vars.acadList[itempostion];
+                    string[] pathitem = (string[])Vars.acadList[itemPosition];
                     // Each line of the .in file holds program folder, name and registry key joined
                     // by '$'.
-                    fileListt.Add(pathitem[1] + "$" + pathitem[0] + "$" + pathitem[2]);
+                    inFileLines.Add(pathitem[1] + "$" + pathitem[0] + "$" + pathitem[2]);
                 }
                 string dllfolderPath = string.Empty;
                 foreach (int itemIndex in Vars.checkedIndex)
                 {
                     string[] checkedIndexItem = (string[])Vars.acadList[itemIndex];
 
-                    rigobj.doInstall(checkedIndexItem[1], checkedIndexItem[2]);
+                    regfun.doInstall(checkedIndexItem[1], checkedIndexItem[2]);
                     dllfolderPath = checkedIndexItem[1];
                     string wsscriptname = string.Empty;
                     Class.LogBL.WriteLog("Search Path added ");
@@ -787,8 +787,8 @@ namespace RalviNix
                         }
                         // The IntelliCAD menu file is not needed for this program and is removed
                         // from the add-on folder.
-                        FileInfo fileINIFO = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
-                        fileINIFO.Delete();
+                        FileInfo icadMenu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
+                        icadMenu.Delete();
                         Class.LogBL.WriteLog(checkedIndexItem[1] + "\\Support\\" + wsscriptname + " Updated");
                         AppendToRichTextBox(uiprogress.richtbk_Progress, new FileInfo(checkedIndexItem[1] + "\\Support\\" + wsscriptname).FullName + " Updated");
                         readResDestAC2017("IxdeRo PDF Writer_acad_A3L.pc3", Vars.IxdeRopath.ToString() + "\\IxdeRo PDF Writer_acad_A3L.pc3", assembly);
@@ -1162,8 +1162,8 @@ namespace RalviNix
                                 sw_ac.Write(existingContent1);
                             }
                         }
-                        FileInfo fileINIFO = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
-                        fileINIFO.Delete();
+                        FileInfo icadMenu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
+                        icadMenu.Delete();
                         Class.LogBL.WriteLog(checkedIndexItem[1] + "\\" + wsscriptname + " Updated");
                         AppendToRichTextBox(uiprogress.richtbk_Progress, new FileInfo(checkedIndexItem[1] + "\\" + wsscriptname).FullName + " Updated");
                         readResDestBCAD("IxdeRo PDF Writer_bcad_A3L.pc3", Vars.IxdeRopath.ToString() + "\\IxdeRo PDF Writer_bcad_A3L.pc3", assembly);
@@ -1263,8 +1263,8 @@ namespace RalviNix
                                 sw_ac.Write(existingContent);
                             }
                         }
-                        FileInfo fileINIFO = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
-                        fileINIFO.Delete();
+                        FileInfo icadMenu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
+                        icadMenu.Delete();
                         Class.LogBL.WriteLog(checkedIndexItem[1] + "\\Support\\" + wsscriptname + " Updated");
                         AppendToRichTextBox(uiprogress.richtbk_Progress, new FileInfo(checkedIndexItem[1] + "\\Support\\" + wsscriptname).FullName + " Updated");
                     }
@@ -1273,11 +1273,11 @@ namespace RalviNix
                         isProgeCAD = true;
                         // ProgeCAD needs the two slide libraries in the program folder as well as
                         // in the add-on folder.
-                        string[] tgscaddTelegsFile = { "SLBTELE.slb", "TELESLB.slb" };
+                        string[] slideLibraries = { "SLBTELE.slb", "TELESLB.slb" };
                         // The ProgeCAD extras continue the counter from just past the main list,
                         // so the bar keeps moving forward instead of restarting.
                         incr = Files.Length + 1;
-                        foreach (string name in tgscaddTelegsFile)
+                        foreach (string name in slideLibraries)
                         {
                             readRes(name, Vars.IxdeRopath.ToString(), assembly);
                             File.Copy(Vars.IxdeRopath.ToString() + "\\" + name, checkedIndexItem[1] + "\\" + name, true);
@@ -1462,61 +1462,61 @@ namespace RalviNix
                                 readResDest("ManagedTestCommand.dll", Vars.IxdeRopath.ToString() + "\\ManagedTestCommand.dll", assembly);
                                 readResDest("NETLOADCommand_3.05_9.irx", Vars.IxdeRopath.ToString() + "\\NETLOADCommand_3.05_9.irx", assembly);
                             }
-                            FileInfo fileINIFO = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
-                            FileInfo fileINIFO2 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".mnu");
-                            FileInfo fileINIFO3 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".dll");
+                            FileInfo icadMenu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.mnu");
+                            FileInfo addonMenu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".mnu");
+                            FileInfo addonDll = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".dll");
                             // An existing .mnu is removed first because FileInfo.MoveTo will not
                             // overwrite. The IntelliCAD menu then takes the common name.
-                            if (fileINIFO2.Exists)
-                                fileINIFO2.Delete();
-                            if (fileINIFO.Exists)
-                                fileINIFO.MoveTo(fileINIFO2.FullName);
+                            if (addonMenu.Exists)
+                                addonMenu.Delete();
+                            if (icadMenu.Exists)
+                                icadMenu.MoveTo(addonMenu.FullName);
                             // This loop has no timeout. It waits until the renamed menu file is
                             // visible on disk, so if neither _icad.mnu nor .mnu exists at this
                             // point, the installer blocks here forever.
-                            while (!fileINIFO2.Exists)
+                            while (!addonMenu.Exists)
                             {
                                 System.Threading.Thread.Sleep(100);
-                                fileINIFO2.Refresh();
+                                addonMenu.Refresh();
                             }
                             // This loop also has no timeout. It blocks until the add-on .dll named
                             // by vvsfilename exists in the add-on folder.
-                            while (!fileINIFO3.Exists)
+                            while (!addonDll.Exists)
                             {
                                 System.Threading.Thread.Sleep(100);
-                                fileINIFO3.Refresh();
+                                addonDll.Refresh();
                             }
                             // r17 drops the menu just moved in and renames the _icad_2017 menu to
                             // the common name instead. Both branches delete the leftover
                             // _icad.cui.
                             if (checkedIndexItem[2].ToLower().Contains("r17"))
                             {
-                                fileINIFO2.Delete();
-                                FileInfo fileINIFO4 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad_2017.mnu");
-                                FileInfo fileINIFO5 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".mnu");
-                                if (fileINIFO5.Exists)
-                                    fileINIFO5.Delete();
-                                if (fileINIFO4.Exists)
-                                    fileINIFO4.MoveTo(fileINIFO5.FullName);
-                                FileInfo fileINIFO6 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.cui");
-                                if (fileINIFO6.Exists)
-                                    fileINIFO6.Delete();
+                                addonMenu.Delete();
+                                FileInfo icad2017Menu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad_2017.mnu");
+                                FileInfo menuFor2017 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".mnu");
+                                if (menuFor2017.Exists)
+                                    menuFor2017.Delete();
+                                if (icad2017Menu.Exists)
+                                    icad2017Menu.MoveTo(menuFor2017.FullName);
+                                FileInfo icadCui = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.cui");
+                                if (icadCui.Exists)
+                                    icadCui.Delete();
 
                             }
                             else
                             {
-                                FileInfo fileINIFO4 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad_2017.mnu");
-                                if (fileINIFO4.Exists)
-                                    fileINIFO4.Delete();
-                                FileInfo fileINIFO6 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.cui");
-                                if (fileINIFO6.Exists)
-                                    fileINIFO6.Delete();
+                                FileInfo icad2017Menu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad_2017.mnu");
+                                if (icad2017Menu.Exists)
+                                    icad2017Menu.Delete();
+                                FileInfo icadCui = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_icad.cui");
+                                if (icadCui.Exists)
+                                    icadCui.Delete();
 
                             }
                             readRes(Vars.eldirektfilename + "_icon.mnu", Vars.IxdeRopath.ToString(), assembly);
-                            FileInfo icono = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.eldirektfilename + "_icon.mnu");
-                            FileInfo icono2 = new FileInfo(checkedIndexItem[1] + "\\" + Vars.eldirektfilename + "_icon.mnu");
-                            icono.CopyTo(icono2.FullName, true);
+                            FileInfo iconMenu = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.eldirektfilename + "_icon.mnu");
+                            FileInfo iconMenuTarget = new FileInfo(checkedIndexItem[1] + "\\" + Vars.eldirektfilename + "_icon.mnu");
+                            iconMenu.CopyTo(iconMenuTarget.FullName, true);
                         }
 
 
@@ -1823,14 +1823,14 @@ namespace RalviNix
 
                     try
                     {
-                        FileInfo flnfo = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.setupname + ".exe");
+                        FileInfo setupCopy = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.setupname + ".exe");
                         // The running executable is copied into the add-on folder under the setup
                         // name only when it is not already running from there, because copying a
                         // file onto itself would fail. The UI assembly is extracted beside the
                         // copy in the same step.
-                        if (System.Windows.Forms.Application.ExecutablePath.ToLower() != flnfo.FullName.ToLower())
+                        if (System.Windows.Forms.Application.ExecutablePath.ToLower() != setupCopy.FullName.ToLower())
                         {
-                            File.Copy(System.Windows.Forms.Application.ExecutablePath, flnfo.FullName, true);
+                            File.Copy(System.Windows.Forms.Application.ExecutablePath, setupCopy.FullName, true);
                             readResDest(Vars.vvsfilename + "UI.dll", Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "UI.dll", assembly);
                         }
                     }
@@ -1941,11 +1941,11 @@ namespace RalviNix
                 }));
                 // The .in and plugin list are written only when at least one program was selected.
                 // The plugin list points at the last program processed.
-                if (fileListt.Count > 0)
+                if (inFileLines.Count > 0)
                 {
                     FileInfo fileInfo = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".in");
                     StreamWriter sr = fileInfo.CreateText();
-                    foreach (string item in fileListt)
+                    foreach (string item in inFileLines)
                     {
                         sr.WriteLine(item);
                     }

@@ -1621,11 +1621,11 @@ namespace RalviNix
                 foreach (int index in Vars.checkedIndex)
                 {
                     string[] item = (string[])Vars.acadList[index];
-                    // Each entry is recorded as "folder$key$name" (item[1], item[0], item[2]).
+                    // Each entry is recorded as "folder$name$key" (item[1], item[0], item[2]).
                     // These lines later make up the .in file.
                     meuIn.Add(item[1] + "$" + item[0] + "$" + item[2]);
                 }
-                var phillip = string.Empty;
+                var cadFolder = string.Empty;
 
                 foreach (int index in Vars.checkedIndex)
                 {
@@ -1635,7 +1635,7 @@ namespace RalviNix
                     // written, even if a later step throws.
                     rf.doInstall(item[1], item[2]);
 
-                    phillip = item[1];
+                    cadFolder = item[1];
                     string loadfile = string.Empty;
                     LogBL.WriteLog("Search Path added ");
                     // item[2] carries the application name and release key, such as "r18.2" or
@@ -3332,7 +3332,7 @@ namespace RalviNix
                 }
                 th = new Thread(delegate () { UpdateProgress(progresslbl, "Copying File: " + Vars.vvsfilename +".in..."); });
                 th.Start();
-                // The .in file gets one "folder$key$name" line per processed entry.
+                // The .in file gets one "folder$name$key" line per processed entry.
                 // IxdeRoPlugins.txt points at ManagedTestCommand.dll in the last processed
                 // application folder.
                 if (meuIn.Count > 0)
@@ -3347,9 +3347,9 @@ namespace RalviNix
 
                     fi = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + "IxdeRoPlugins.txt");
                     sw = fi.CreateText();
-                    sw.WriteLine(phillip.Replace(@"\", @"\\") + @"\\ManagedTestCommand.dll");
+                    sw.WriteLine(cadFolder.Replace(@"\", @"\\") + @"\\ManagedTestCommand.dll");
                     sw.Close();
-                    File.Copy(Vars.IxdeRopath.ToString() + "\\" + "IxdeRoPlugins.txt", phillip + "\\IxdeRoPlugins.txt", true);
+                    File.Copy(Vars.IxdeRopath.ToString() + "\\" + "IxdeRoPlugins.txt", cadFolder + "\\IxdeRoPlugins.txt", true);
                 }
                 LogBL.WriteLog("Generated " + Vars.vvsfilename +".in");
 

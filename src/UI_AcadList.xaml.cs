@@ -295,7 +295,7 @@ namespace RalviNix
             {
                 //Checking acad process
                 var item = (string[])Vars.acadList[Convert.ToInt32(Vars.checkedIndex[0])];
-                string valprocename = string.Empty;
+                string processName = string.Empty;
                 if (Convert.ToString(item[0]).ToLower().Contains("progecad"))
                 {
                   
@@ -358,26 +358,26 @@ namespace RalviNix
                         Convert.ToString(item[0]).ToLower().Contains("2022") ||
                         Convert.ToString(item[0]).ToLower().Contains("2024"))
                     {
-                        valprocename = @"pcad";
+                        processName = @"pcad";
                     }
                     else
                     {
-                        valprocename = @"icad";
+                        processName = @"icad";
                     }
                     
                 }
                 else if (Convert.ToString(item[0]).ToLower().Contains("bricscad"))
                 {
-                    valprocename = @"bricscad";
+                    processName = @"bricscad";
                 }
                 else if (Convert.ToString(item[0]).ToLower().Contains("autocad"))
                 {
-                    valprocename = @"acad";
+                    processName = @"acad";
                 }
 
                 // ProcessName has no ".exe" and the match is case-sensitive. If no product name
-                // matched, valprocename stays empty and no process will match.
-                var processlist = Process.GetProcesses().Where(p => p.ProcessName == valprocename).ToArray();
+                // matched, processName stays empty and no process will match.
+                var processlist = Process.GetProcesses().Where(p => p.ProcessName == processName).ToArray();
 
                 if (processlist.Length != 0)
                 {
