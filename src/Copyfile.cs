@@ -246,15 +246,6 @@ namespace RalviNix
                 // denominator to the main list alone.
                 if (IsIxdeRoPDFPrinterInstalled()) { custpdffiles = new string[0]; custpdffiles1 = new string[0]; custpdffiles2 = new string[0]; }
 
-
-
-
-                string[] designCentercustomizationPathTGS = {
-                    "IxdeRoTELE_CBATTE.lsp", "IxdeRo_BAtte_V4-22-01.lsp",
-                "IxdeRoBATTE_v10.scr", "IxdeRoBATTE_v11.lsp", "IxdeRoBATTEUI.dll",
-                "DemoApplication.exe", "DocumentFormat.OpenXml.dll", "EPPlus.dll",
-                "EPPlus.Interfaces.dll", "EPPlus.System.Drawing.dll", "ExcelUtility.dll","FilterDataGrid.dll" };
-
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 string[] resources = assembly.GetManifestResourceNames();
 

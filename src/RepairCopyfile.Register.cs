@@ -51,8 +51,8 @@ namespace RalviNix
                 {
                     LogBL.WriteLog(isProgeCAD.ToString() + " " + Vars.Is64BitOperatingSystem.ToString());
                 }
-                RegistryKey keyTelepricerAddin = Registry.LocalMachine.OpenSubKey(keyAdvFan);
-                if (keyTelepricerAddin != null) keyTelepricerAddin.Close();
+                RegistryKey uninstallKey = Registry.LocalMachine.OpenSubKey(keyAdvFan);
+                if (uninstallKey != null) uninstallKey.Close();
 
 
 

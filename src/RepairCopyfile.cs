@@ -1600,7 +1600,7 @@ namespace RalviNix
                                                 };
                 Assembly myAssembly1 = System.Reflection.Assembly.GetExecutingAssembly();
                 string[] names1 = myAssembly1.GetManifestResourceNames();
-                ArrayList meuIn = new ArrayList();
+                ArrayList inFileLines = new ArrayList();
                 int i = 1;
                 foreach (string name in Files)
                 {
@@ -1623,7 +1623,7 @@ namespace RalviNix
                     string[] item = (string[])Vars.acadList[index];
                     // Each entry is recorded as "folder$name$key" (item[1], item[0], item[2]).
                     // These lines later make up the .in file.
-                    meuIn.Add(item[1] + "$" + item[0] + "$" + item[2]);
+                    inFileLines.Add(item[1] + "$" + item[0] + "$" + item[2]);
                 }
                 var cadFolder = string.Empty;
 
@@ -2035,15 +2035,15 @@ namespace RalviNix
                         }
                         // Backslashes are doubled for use inside LISP strings. For example,
                         // C:\Dalme\ becomes C:\\Dalme\\.
-                        string pa1 = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
                         // This folds the quadruple backslashes from the trailing-slash join back
                         // to two, for example "C:\\\\X" to "C:\\X".
-                        pa1 = pa1.Replace("\\\\\\\\", "\\\\");
+                        escapedAddonPath = escapedAddonPath.Replace("\\\\\\\\", "\\\\");
                         FileInfo fi4 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_acad.lsp");
                         using (FileStream fs1 = new FileStream(fi4.FullName, FileMode.Create))
                         using (var sw = new StreamWriter(fs1, Encoding.Default))
                         {
-                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + pa1 + "\")");
+                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             sw.WriteLine("(if (eq (getenv \"IsBplotActive\") nil) (setenv \"IsBplotActive\" \"0\"))");
                             // The generated loader checks for IxdeRoTELE.install and the UI DLL.
                             // If the UI DLL is gone, it clears the tele_* environment flags and
@@ -2078,11 +2078,11 @@ namespace RalviNix
 
                             // The .done marker makes the TELED2 menu unload run at most once.
                             // After that the marker file exists and the block is skipped.
-                            sw.WriteLine(" (if (and (findfile \"" + pa1 + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + pa1 + Vars.vvsfilename + "_menuunload.done\")))");
+                            sw.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\")))");
 
                             sw.WriteLine("   (progn");
                             sw.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                            sw.WriteLine("        (setq unloadfile (open \"" + pa1 + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
+                            sw.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
                             sw.WriteLine("        (write-line \"(princ)\" unloadfile)");
                             sw.WriteLine("        (close unloadfile)");
                             sw.WriteLine("    )");
@@ -2095,39 +2095,39 @@ namespace RalviNix
                             sw.WriteLine(" (if (or (= (substr (ver) 13 4) \"2014\") (= (substr (ver) 13 4) \"2015\") (= (substr (ver) 13 4) \"2016\") (= (substr (ver) 13 4) \"2017\") (= (substr (ver) 13 4) \"2018\") (= (substr (ver) 13 4) \"2019\") (= (substr (ver) 13 4) \"2020\") (= (substr (ver) 13 4) \"2021\") (= (substr (ver) 13 4) \"2022\") (= (substr (ver) 13 4) \"2023\") (= (substr (ver) 13 4) \"2024\")) (setvar \"SECURELOAD\" 0)) ");
                             sw.WriteLine("(setq loaded (menugroup \"TELED2\"))");
                             sw.WriteLine("(if (= loaded nil)");
-                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + pa1 + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + pa1 + Vars.vvsfilename + ".cuix\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
-                            sw.WriteLine("(if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + pa1 + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".cuix\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            sw.WriteLine("(if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                             sw.WriteLine("(if (menugroup \"TELED2\") (if (= (menucmd \"TELED2.pop1=?\") nil) (menucmd \"P6=+TELED2.POP1\")))");
 
                             if (Vars.Is64BitOperatingSystem && !item[2].ToLower().Contains("wow6432node"))
                             {
                                 sw.WriteLine("(if (= (member \"" + Vars.vvsfilename + "64.arx\" (arx)) nil)");
-                                sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + "64.arx\")) (arxload \"" + pa1 + Vars.vvsfilename + "64.arx\"))");
+                                sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.arx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "64.arx\"))");
                                 sw.WriteLine(")");
                             }
                             else
                             {
                                 sw.WriteLine("(if (= (member \"" + Vars.vvsfilename + "32.arx\" (arx)) nil)");
-                                sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + "32.arx\")) (arxload \"" + pa1 + Vars.vvsfilename + "32.arx\"))");
+                                sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.arx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "32.arx\"))");
                                 sw.WriteLine(")");
                             }
 
 
                             // When the .chk file is present, TNEWINSTALL is set to "0" and the
                             // file is deleted. Otherwise TNEWINSTALL is "1".
-                            sw.WriteLine("(if (findfile \"" + pa1 + Vars.vvsfilename + ".chk\")");
-                            sw.WriteLine("(progn (setenv \"TNEWINSTALL\" \"0\") (command \"._del\" \"" + pa1 + Vars.vvsfilename + ".chk\"))");
+                            sw.WriteLine("(if (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".chk\")");
+                            sw.WriteLine("(progn (setenv \"TNEWINSTALL\" \"0\") (command \"._del\" \"" + escapedAddonPath + Vars.vvsfilename + ".chk\"))");
                             sw.WriteLine("(setenv \"TNEWINSTALL\" \"1\")");
                             sw.WriteLine(")");
                             // The main program file loads only when it is not yet loaded and the
                             // tvalidlicense environment value is "TRUE".
                             sw.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + ".fas\")) (load \"" + pa1 + Vars.vvsfilename + ".fas\"))");
+                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".fas\")) (load \"" + escapedAddonPath + Vars.vvsfilename + ".fas\"))");
                             sw.WriteLine(")");
                             sw.WriteLine("(setvar \"insunits\" 4)");
                             sw.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                             sw.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + pa1 + "\")");
+                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             sw.WriteLine("(setvar \"DWGCHECK\" 0)");
                             sw.WriteLine("(setvar \"SNAPTYPE\" 0)");
                             sw.WriteLine(")");
@@ -2405,7 +2405,7 @@ namespace RalviNix
                         {
                             Vars.IxdeRopath = Vars.IxdeRopath.ToString() + @"\";
                         }
-                        string pa1 = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
 
                         FileInfo fi4 = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_bcad.lsp");
                         using (FileStream fs1 = new FileStream(fi4.FullName, FileMode.Create))
@@ -2447,11 +2447,11 @@ namespace RalviNix
                             sw.WriteLine("(if (= telestartup nil)");
                             sw.WriteLine("(progn");
                             sw.WriteLine("(setq telestartup t)");
-                            sw.WriteLine(" (if (and (findfile \"" + pa1 + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + pa1 + Vars.vvsfilename + "_menuunload.done\")))");
+                            sw.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\")))");
 
                             sw.WriteLine("   (progn");
                             sw.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                            sw.WriteLine("        (setq unloadfile (open \"" + pa1 + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
+                            sw.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
                             sw.WriteLine("        (write-line \"(princ)\" unloadfile)");
                             sw.WriteLine("        (close unloadfile)");
                             sw.WriteLine("    )");
@@ -2462,8 +2462,8 @@ namespace RalviNix
                             sw.WriteLine(" (if (or (= (substr (ver) 13 4) \"2014\") (= (substr (ver) 13 4) \"2015\") (= (substr (ver) 13 4) \"2016\") (= (substr (ver) 13 4) \"2017\") (= (substr (ver) 13 4) \"2018\")) (setvar \"SECURELOAD\" 0)) ");
                             sw.WriteLine("(setq loaded (menugroup \"TELED2\"))");
                             sw.WriteLine("(if (= loaded nil)");
-                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + ".cui\")) (command \"_menuload\" \"" + pa1 + Vars.vvsfilename + ".cui\") (if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + pa1 + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
-                            sw.WriteLine("(if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + pa1 + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".cui\")) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename + ".cui\") (if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            sw.WriteLine("(if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                             sw.WriteLine("(if (menugroup \"TELED2\") (if (= (menucmd \"TELED2.pop1=?\") nil) (menucmd \"P6=+TELED2.POP1\")))");
                             if (Vars.Is64BitOperatingSystem && !item[2].ToLower().Contains("wow6432node"))
                             {
@@ -2472,9 +2472,9 @@ namespace RalviNix
                                 // For v20 and later the module loads only while IsBplotActive is
                                 // "0". The loader sets it to "0" when unset.
                                 if (item[2].ToLower().Contains("v20") || item[2].ToLower().Contains("v21") || item[2].ToLower().Contains("v22") || item[2].ToLower().Contains("v23") || item[2].ToLower().Contains("v24"))
-                                    sw.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + "64.brx\")) (arxload \"" + pa1 + Vars.vvsfilename + "64.brx\"))");
+                                    sw.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\"))");
                                 else
-                                    sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + "64.brx\")) (arxload \"" + pa1 + Vars.vvsfilename + "64.brx\"))");
+                                    sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\"))");
                                 sw.WriteLine(")");
                             }
                             else
@@ -2482,20 +2482,20 @@ namespace RalviNix
                                 sw.WriteLine("(if (= (member \"" + Vars.vvsfilename + "32.brx\" (arx)) nil)");
 
                                 if (item[2].ToLower().Contains("v20") || item[2].ToLower().Contains("v21") || item[2].ToLower().Contains("v22") || item[2].ToLower().Contains("v23") || item[2].ToLower().Contains("v24"))
-                                    sw.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + "32.brx\")) (arxload \"" + pa1 + Vars.vvsfilename + "32.brx\"))");
+                                    sw.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\"))");
                                 else
-                                    sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + "32.brx\")) (arxload \"" + pa1 + Vars.vvsfilename + "32.brx\"))");
+                                    sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\"))");
                                 sw.WriteLine(")");
                             }
 
 
                             sw.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename + ".lsp\")) (load \"" + pa1 + Vars.vvsfilename + ".lsp\"))");
+                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\")) (load \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\"))");
                             sw.WriteLine(")");
                             sw.WriteLine("(setvar \"insunits\" 4)");
                             sw.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                             sw.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + pa1 + "\")");
+                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             // CADAPPPATH holds the escaped application folder, and is written only
                             // for BricsCAD.
                             sw.WriteLine("(setenv \"CADAPPPATH\" \"" + item[1].Replace("\\", "\\\\") + "\")");
@@ -2622,16 +2622,16 @@ namespace RalviNix
                         {
                             Vars.IxdeRopath = Vars.IxdeRopath.ToString() + @"\";
                         }
-                        string pa1 = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
                         FileInfo fi4 = new FileInfo(Vars.IxdeRopath.ToString() + "\\"+Vars.vvsfilename+"_zcad.lsp");
                         // The writer is closed by hand before the copy below. Without that, CopyTo
                         // could read an unflushed file.
                         StreamWriter sw = fi4.CreateText();
-                        sw.WriteLine(" (if (and (findfile \"" + pa1 + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + pa1 + Vars.vvsfilename+ "_menuunload.done\")))");
+                        sw.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename+ "_menuunload.done\")))");
 
                         sw.WriteLine("   (progn");
                         sw.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                        sw.WriteLine("        (setq unloadfile (open \"" + pa1 + Vars.vvsfilename+ "_menuunload.done\" \"w\"))");
+                        sw.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename+ "_menuunload.done\" \"w\"))");
                         sw.WriteLine("        (write-line \"(princ)\" unloadfile)");
                         sw.WriteLine("        (close unloadfile)");
                         sw.WriteLine("    )");
@@ -2642,24 +2642,24 @@ namespace RalviNix
                         sw.WriteLine(" (if (= (substr (ver) 13 4) \"2014\") (setvar \"SECURELOAD\" 0)) ");
                         sw.WriteLine("(setq loaded (menugroup \"TELED2\"))");
                         sw.WriteLine("(if (= loaded nil)");
-                        sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename+"UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename+ ".mnu\")) (command \"_menuload\" \"" + pa1 + Vars.vvsfilename+ ".mnu\") (if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
-                        sw.WriteLine("(if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") +Vars.vvsfilename+ "UI.dll\") nil) (= (findfile \"" + pa1 + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                        sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename+"UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename+ ".mnu\")) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename+ ".mnu\") (if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                        sw.WriteLine("(if (or (= (findfile \"" + item[1].Replace("\\", "\\\\") +Vars.vvsfilename+ "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                         sw.WriteLine("(if (menugroup \"TELED2\") (if (= (menucmd \"TELED2.pop1=?\") nil) (menucmd \"P6=+TELED2.POP1\")))");
 
 
                             sw.WriteLine("(if (= (member \"" +Vars.vvsfilename+ "32.zrx\" (arx)) nil)");
-                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 + Vars.vvsfilename+ "32.zrx\")) (arxload \"" + pa1 + Vars.vvsfilename+ "32.zrx\"))");
+                            sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename+ "32.zrx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename+ "32.zrx\"))");
                             sw.WriteLine(")");
 
 
 
                         sw.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                        sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + pa1 +Vars.vvsfilename+ ".lsp\")) (load \"" + pa1 + Vars.vvsfilename+ ".lsp\"))");
+                        sw.WriteLine("(if (and (findfile \"" + item[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath +Vars.vvsfilename+ ".lsp\")) (load \"" + escapedAddonPath + Vars.vvsfilename+ ".lsp\"))");
                         sw.WriteLine(")");
                         sw.WriteLine("(setvar \"insunits\" 4)");
                         sw.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                         sw.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                        sw.WriteLine("(setenv \"IXDEROPATH\" \"" + pa1 + "\")");
+                        sw.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                         sw.WriteLine("(setvar \"DWGCHECK\" 0)");
                         sw.WriteLine("(setvar \"SNAPTYPE\" 0)");
                         sw.Close();
@@ -2716,7 +2716,7 @@ namespace RalviNix
                         {
                             Vars.IxdeRopath = Vars.IxdeRopath.ToString() + @"\";
                         }
-                        string pa1 = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace(@"\", @"\\");
                         string file = string.Empty;
                         loadfile = string.Empty;
                         // The release key picks the loader name: r11 uses the _icad2011 file, and
@@ -2933,13 +2933,13 @@ namespace RalviNix
                             fi6.CopyTo(fi10.FullName, true); 
                         }
                         
-                        // The path is built from the escaped pa1. Windows accepts the doubled
+                        // The path is built from the escaped escapedAddonPath. Windows accepts the doubled
                         // separators, so this still names a file in the install folder.
-                        var fi4 = new FileInfo(pa1 + "\\" + loadfile);
+                        var fi4 = new FileInfo(escapedAddonPath + "\\" + loadfile);
                         using (FileStream fs1 = new FileStream(fi4.FullName, FileMode.Create))
                         using (var sw = new StreamWriter(fs1, Encoding.Default))
                         {
-                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + pa1 + "\")");
+                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             sw.WriteLine("(if (eq (getenv \"IsBplotActive\") nil) (setenv \"IsBplotActive\" \"0\"))");
                             sw.WriteLine("(if (and (findfile \"IxdeRoTELE.install\") (not (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")))");
                             sw.WriteLine("(progn");
@@ -2968,11 +2968,11 @@ namespace RalviNix
 
                             sw.WriteLine("(progn");
 
-                            sw.WriteLine(" (if (and (findfile \"" + pa1 + Vars.vvsfilename+ "_menuunload.lsp\") (not (findfile \"" + pa1 + Vars.vvsfilename+ "_menuunload.done\")))");
+                            sw.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename+ "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename+ "_menuunload.done\")))");
 
                             sw.WriteLine("   (progn");
                             sw.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                            sw.WriteLine("        (setq unloadfile (open \"" + pa1 + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
+                            sw.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
                             sw.WriteLine("        (write-line \"(princ)\" unloadfile)");
                             sw.WriteLine("        (close unloadfile)");
                             sw.WriteLine("    )");
@@ -2980,7 +2980,7 @@ namespace RalviNix
                             sw.WriteLine("(setq loaded (menugroup \"TELED2\"))");
                             sw.WriteLine("(if (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (setq lspicad nil) (setq lspicad t))");
                             sw.WriteLine("(if (and (= lspicad t) (= loaded nil))");
-                            sw.WriteLine("(if (and (findfile \"" + pa1 + Vars.vvsfilename + ".mnu\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (progn (setq loaded t) (command \"_menuload\" \"" + pa1 + Vars.vvsfilename + ".mnu\")) (progn (setq loaded nil) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            sw.WriteLine("(if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (progn (setq loaded t) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\")) (progn (setq loaded nil) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                             sw.WriteLine("(if (= (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (progn (setq loaded nil) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\")))))");
                             
                             if (item[2].ToLower().Contains("r13") || item[2].ToLower().Contains("r14") || item[2].ToLower().Contains("r15") ||
@@ -2993,33 +2993,33 @@ namespace RalviNix
                                     // For newer releases the module path is lower-cased with
                                     // strcase before the (ads) lookup. The older branch compares
                                     // the path as written.
-                                    sw.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + pa1 + Vars.vvsfilename +"64.dll\" t) (ads)) nil)");
+                                    sw.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + escapedAddonPath + Vars.vvsfilename +"64.dll\" t) (ads)) nil)");
                                 }
                                 else
                                 {
-                                    sw.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + pa1 + Vars.vvsfilename + "32.dll\" t) (ads)) nil)");
+                                    sw.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\" t) (ads)) nil)");
                                 }
                             }
                             else
                             {
-                                sw.WriteLine("(if (/= loaded nil) (if (= (member \"" + pa1 + Vars.vvsfilename + "32.dll\" (ads)) nil)");
+                                sw.WriteLine("(if (/= loaded nil) (if (= (member \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\" (ads)) nil)");
                             }
                             // teled_dll_loaded is set before xload. It marks the attempt, whether
                             // or not the files are found.
                             if (Vars.Is64BitOperatingSystem && !item[2].ToLower().Contains("wow6432node"))
-                                sw.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + pa1 + Vars.vvsfilename + "64.dll\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + pa1 + Vars.vvsfilename + "64.dll\"))");
+                                sw.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.dll\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + escapedAddonPath + Vars.vvsfilename + "64.dll\"))");
                             else
-                                sw.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + pa1 + Vars.vvsfilename + "32.dll\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + pa1 + Vars.vvsfilename + "32.dll\"))");
+                                sw.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\"))");
 
                             sw.WriteLine(")))");
 
                             sw.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                            sw.WriteLine("(if (and (findfile \"" + pa1 + Vars.vvsfilename+ ".lsp\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename+ "UI.dll\")) (load \"" + pa1 + Vars.vvsfilename+ ".lsp\"))");
+                            sw.WriteLine("(if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename+ ".lsp\") (findfile \"" + item[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename+ "UI.dll\")) (load \"" + escapedAddonPath + Vars.vvsfilename+ ".lsp\"))");
                             sw.WriteLine(")");
                             sw.WriteLine("(setvar \"insunits\" 4)");
                             sw.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                             sw.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + pa1 + "\")");
+                            sw.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             sw.WriteLine("(setvar \"SNAPTYPE\" 0)");
                             sw.WriteLine(")");
                             sw.WriteLine(")");
@@ -3335,11 +3335,11 @@ namespace RalviNix
                 // The .in file gets one "folder$name$key" line per processed entry.
                 // IxdeRoPlugins.txt points at ManagedTestCommand.dll in the last processed
                 // application folder.
-                if (meuIn.Count > 0)
+                if (inFileLines.Count > 0)
                 {
                     FileInfo fi = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".in");
                     StreamWriter sw = fi.CreateText();
-                    foreach (string s in meuIn)
+                    foreach (string s in inFileLines)
                     {
                         sw.WriteLine(s);
                     }
