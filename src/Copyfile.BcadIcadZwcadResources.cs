@@ -1021,7 +1021,7 @@ namespace RalviNix
         /// Copies a PDF writer file. Unlike the CAD copies, it does not create the target folder,
         /// so that folder must already exist.
         /// </summary>
-        private void copyCUSTPDFW(string fileName, string desPath, System.Reflection.Assembly curAssembly)
+        private void copyPDFWriterFile(string fileName, string desPath, System.Reflection.Assembly curAssembly)
         {
             // A missing folder makes OpenWrite throw DirectoryNotFoundException. The catch below
             // reports it as the full-rights message.
@@ -1088,10 +1088,10 @@ namespace RalviNix
         }
 
         /// <summary>
-        /// Same as copyCUSTPDFW, but reads from the Driver subfolder of the PDF writer resources.
+        /// Same as copyPDFWriterFile, but reads from the Driver subfolder of the PDF writer resources.
         /// The target folder must already exist here too.
         /// </summary>
-        private void copyCUSTPDFW1(string fileName, string desPath, System.Reflection.Assembly curAssembly)
+        private void copyPDFWriterDriverFile(string fileName, string desPath, System.Reflection.Assembly curAssembly)
         {
             System.IO.FileInfo targetFile = new System.IO.FileInfo(desPath);
             if (targetFile.Exists)

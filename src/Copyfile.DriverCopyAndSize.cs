@@ -8,7 +8,7 @@ namespace RalviNix
     public partial class Copyfile
     {
         // Kopiera över eventuell egen version av utskriftsdrivrutinen.
-        void copyCUSTPDFW2(string fileName, string desPath, Assembly curAssembly)
+        void copyPDFWriterDriverX64File(string fileName, string desPath, Assembly curAssembly)
         {
 
 

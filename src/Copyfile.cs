@@ -230,21 +230,21 @@ namespace RalviNix
                  "TD644-0501.dwg", "TD644-0502.dwg", "TD644-0504.dwg", "TD644-0501G.dwg", "TD644-0502G.dwg", "TD644-1098.dwg", "TD644-1097.dwg", "TD644-0503.dwg"
                 };
 
-                string[] custpdffiles = { "Converter.exe", "CPWriter2.exe", "custmon32i.dll", "custmon64i.dll",
+                string[] pdfWriterFiles = { "Converter.exe", "CPWriter2.exe", "custmon32i.dll", "custmon64i.dll",
                 "custmoni.dll", "PDFWrite.rsp", "pdfwriter.exe", "pdfwriter32.exe", "pdfwriter64.exe", "Preferences.exe", "Readme.htm", "Setup.exe", "Setup.inf", "SETUP.INI", "unInstpw.exe", "unInstpw64.exe", "cutepdfwriter.ico"
                 };
 
-                string[] custpdffiles1 = { "CUSTPDFW.PPD", "CUSTPDFW.SPD", "FONTS.MFM", "ICONLIB.DLL", "PS5UI.DLL",
+                string[] pdfWriterDriverFiles = { "CUSTPDFW.PPD", "CUSTPDFW.SPD", "FONTS.MFM", "ICONLIB.DLL", "PS5UI.DLL",
                     "PSCRIPT.DRV", "PSCRIPT.HLP", "PSCRIPT.INI","PSCRIPT.NTF", "PSCRIPT5.DLL", "PSMON.DLL", "TESTPS.TXT"
                 };
 
-                string[] custpdffiles2 = { "PS5UI.DLL", "PSCRIPT.HLP", "PSCRIPT.NTF", "PSCRIPT5.DLL"};
+                string[] pdfWriterDriverX64Files = { "PS5UI.DLL", "PSCRIPT.HLP", "PSCRIPT.NTF", "PSCRIPT5.DLL"};
 
                 Vars.cutepdfistalled = false;
                 // If the PDF printer is already present, the three driver lists are replaced with
                 // empty arrays. This makes the driver-copy loops no-ops and shrinks the progress
                 // denominator to the main list alone.
-                if (IsIxdeRoPDFPrinterInstalled()) { custpdffiles = new string[0]; custpdffiles1 = new string[0]; custpdffiles2 = new string[0]; }
+                if (IsIxdeRoPDFPrinterInstalled()) { pdfWriterFiles = new string[0]; pdfWriterDriverFiles = new string[0]; pdfWriterDriverX64Files = new string[0]; }
 
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 string[] resources = assembly.GetManifestResourceNames();
@@ -272,7 +272,7 @@ namespace RalviNix
                         // / 933 ≈ 48.2. When the printer is already installed, the three driver
                         // lists are emptied at line 239, so the bar reaches exactly 100 at the
                         // last main file.
-                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + pdfWriterFiles.Length + pdfWriterDriverFiles.Length + pdfWriterDriverX64Files.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
@@ -1282,7 +1282,7 @@ namespace RalviNix
                             int copied = incr;
                             uithread = new System.Threading.Thread((() =>
                             {
-                                SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0);
+                                SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + pdfWriterFiles.Length + pdfWriterDriverFiles.Length + pdfWriterDriverX64Files.Length)) * 1.0);
                             }));
                             uithread.Start();
                             incr = incr + 1;
@@ -1991,9 +1991,9 @@ namespace RalviNix
                 incr = Files.Length + 1;
                 DirectoryInfo dir = new DirectoryInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter");
                 dir.Create();
-                foreach (string name in custpdffiles)
+                foreach (string name in pdfWriterFiles)
                 {
-                    copyCUSTPDFW(name, Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\" + name, assembly);
+                    copyPDFWriterFile(name, Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\" + name, assembly);
                     uithread = new System.Threading.Thread((() =>
                     {
                         UpdateProgress(uiprogress.lbl_Progress, "Kopiera filer: " + name + "...");
@@ -2005,7 +2005,7 @@ namespace RalviNix
                     int copied = incr;
                     uithread = new System.Threading.Thread((() =>
                     {
-                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + pdfWriterFiles.Length + pdfWriterDriverFiles.Length + pdfWriterDriverX64Files.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
@@ -2018,9 +2018,9 @@ namespace RalviNix
                 dir = new DirectoryInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver");
                 dir.Create();
 
-                foreach (string name in custpdffiles1)
+                foreach (string name in pdfWriterDriverFiles)
                 {
-                    copyCUSTPDFW1(name, Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\" + name, assembly);
+                    copyPDFWriterDriverFile(name, Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\" + name, assembly);
                     uithread = new System.Threading.Thread((() =>
                     {
                         UpdateProgress(uiprogress.lbl_Progress, "Kopiera filer: " + name + "...");
@@ -2032,7 +2032,7 @@ namespace RalviNix
                     int copied = incr;
                     uithread = new System.Threading.Thread((() =>
                     {
-                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + pdfWriterFiles.Length + pdfWriterDriverFiles.Length + pdfWriterDriverX64Files.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
@@ -2046,9 +2046,9 @@ namespace RalviNix
                 dir = new DirectoryInfo(Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\X64");
                 dir.Create();
 
-                foreach (string name in custpdffiles2)
+                foreach (string name in pdfWriterDriverX64Files)
                 {
-                    copyCUSTPDFW2(name, Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\X64\\" + name, assembly);
+                    copyPDFWriterDriverX64File(name, Vars.IxdeRopath.ToString() + "\\IxdeRoPDFWriter\\Driver\\X64\\" + name, assembly);
                     uithread = new System.Threading.Thread((() =>
                     {
                         UpdateProgress(uiprogress.lbl_Progress, "Kopiera filer: " + name + "...");
@@ -2060,7 +2060,7 @@ namespace RalviNix
                     int copied = incr;
                     uithread = new System.Threading.Thread((() =>
                     {
-                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length))*1.0);
+                        SetProgressBarValue(uiprogress.progressBar1, ((copied * 100.0) / (Files.Length + pdfWriterFiles.Length + pdfWriterDriverFiles.Length + pdfWriterDriverX64Files.Length))*1.0);
                     }));
                     uithread.Start();
                     incr = incr + 1;
