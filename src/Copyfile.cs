@@ -240,7 +240,7 @@ namespace RalviNix
 
                 string[] pdfWriterDriverX64Files = { "PS5UI.DLL", "PSCRIPT.HLP", "PSCRIPT.NTF", "PSCRIPT5.DLL"};
 
-                Vars.cutepdfistalled = false;
+                Vars.cutepdfinstalled = false;
                 // If the PDF printer is already present, the three driver lists are replaced with
                 // empty arrays. This makes the driver-copy loops no-ops and shrinks the progress
                 // denominator to the main list alone.
@@ -1977,11 +1977,10 @@ namespace RalviNix
                 Class.LogBL.WriteLog("before do register");
                 doRegister();
                 Class.LogBL.WriteLog("after do register");
-                bool iscutepdfistalled = false;
-                iscutepdfistalled = IsIxdeRoPDFPrinterInstalled();
+                bool isCutePdfInstalled = IsIxdeRoPDFPrinterInstalled();
                 // Returning here skips the whole printer-driver extraction and the silent setup
                 // run.
-                if (iscutepdfistalled)
+                if (isCutePdfInstalled)
                 {
                     return true;
                 }
@@ -2084,7 +2083,7 @@ namespace RalviNix
 
                 // The flag is set before the launch, so it stays true even when Process.Start
                 // fails and only a message is shown.
-                Vars.cutepdfistalled = true;
+                Vars.cutepdfinstalled = true;
                 try
                 {
                     Process.Start(start);

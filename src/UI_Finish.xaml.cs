@@ -36,7 +36,7 @@ namespace RalviNix
         /// WPF elements directly from this thread throws.
         /// </summary>
         private void DoLongRunningProcess(UI_Finish uifinish, MainWindow mainwnd, 
-            Label progressLabel, Label lblRetsart, Label lblheader1, Label lblheader, Button finishbutton)
+            Label progressLabel, Label lblRestart, Label lblheader1, Label lblheader, Button finishbutton)
         {
             // Calls queued at the same priority run in the order they are queued, so the cursor
             // reset and the Cancel button re-enable come after all the labels are set.
@@ -53,7 +53,7 @@ namespace RalviNix
 
             this.Dispatcher.BeginInvoke(DispatcherPriority.Background, (System.Threading.SendOrPostCallback)(value =>
             {
-                lblRetsart.SetValue(ContentControl.ContentProperty, "Starta om datorn för att installationen skall slutföras");
+                lblRestart.SetValue(ContentControl.ContentProperty, "Starta om datorn för att installationen skall slutföras");
             }), null);
 
             this.Dispatcher.BeginInvoke(DispatcherPriority.Background, (System.Threading.SendOrPostCallback)(value =>

@@ -1,7 +1,7 @@
 namespace RalviNix
 {
     /// <summary>
-    /// der ViewModel für UI_Progress
+    /// View model of UI_Progress.
     /// </summary>
     public class UI_ProgressViewModel : PageViewModelBase
     {

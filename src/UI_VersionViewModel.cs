@@ -1,7 +1,7 @@
 namespace RalviNix
 {
     /// <summary>
-    /// der ViewModel für UI_Version
+    /// View model of UI_Version.
     /// </summary>
     public class UI_VersionViewModel : PageViewModelBase
     {

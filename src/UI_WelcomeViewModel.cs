@@ -1,7 +1,7 @@
 namespace RalviNix
 {
     /// <summary>
-    /// der ViewModel für UI_Welcome
+    /// View model of UI_Welcome.
     /// </summary>
     public class UI_WelcomeViewModel : PageViewModelBase
     {

@@ -59,7 +59,7 @@ namespace RalviNix
         public static bool CanInstall;
         public static bool CheckUserRightsIsCompleted;
         public static bool UnInstallResult;
-        public static bool cutepdfistalled;
+        public static bool cutepdfinstalled;
         public static string RegisteredProductName;
         public static string AlreadyRegistered;
         public static string UnInstalledIxdeRoPath = string.Empty;
