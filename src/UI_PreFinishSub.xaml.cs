@@ -23,8 +23,8 @@ namespace RalviNix
         /// <summary>
         /// Static reference to the most recently constructed page. Each new instance overwrites it.
         /// </summary>
-        private static UI_PreFinishSub uiversion;
-        private delegate void AsyncUIVersion();
+        private static UI_PreFinishSub uiprefinishsub;
+        private delegate void AsyncSetInformation();
 
         /// <summary>
         /// Summary page shown after an upgrade. The main window passes in its dispatcher and Next
@@ -33,7 +33,7 @@ namespace RalviNix
         public UI_PreFinishSub(System.Windows.Threading.Dispatcher _dispatcher, Button btn_Next)
         {
             InitializeComponent();
-            uiversion = this;
+            uiprefinishsub = this;
             dispatcher = _dispatcher;
             MainWindow_btn_Next = btn_Next;
         }
@@ -42,11 +42,11 @@ namespace RalviNix
             // The box is cleared before text is added. Loaded can fire again when the page is put
             // back into the visual tree, and without this the summary would appear twice.
             txt_version.Document.Blocks.Clear();
-            AsyncUIVersion UIversion = new AsyncUIVersion(SetInformation);
+            AsyncSetInformation setInformation = new AsyncSetInformation(SetInformation);
             // BeginInvoke on a delegate queues SetInformation to the thread pool, so the licence
             // lookups do not block the UI. No callback is given and EndInvoke is never called, so
             // any exception must be caught inside SetInformation or it is lost.
-            UIversion.BeginInvoke(null, null);
+            setInformation.BeginInvoke(null, null);
         }
         /// <summary>
         /// Posts text to the box at Background priority. An empty message clears the box instead of
