@@ -653,13 +653,13 @@ namespace RalviNix
                         // literal. The second Replace collapses any quadruple run back to a double
                         // one, so a path that already held a doubled separator is not escaped
                         // twice. Example: C:\Add\ becomes C:\\Add\\.
-                        string IxdeRopath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
-                        IxdeRopath = IxdeRopath.Replace("\\\\\\\\", "\\\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
+                        escapedAddonPath = escapedAddonPath.Replace("\\\\\\\\", "\\\\");
                         FileInfo fileInfofrom_ac = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_acad.lsp");
                         using (System.IO.FileStream fsSource = new System.IO.FileStream(fileInfofrom_ac.FullName, System.IO.FileMode.Create))
                         using (StreamWriter srfrom_ac = new StreamWriter(fsSource,System.Text.Encoding.Default))
                         {
-                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + IxdeRopath + "\")");
+                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             srfrom_ac.WriteLine("(if (eq (getenv \"IsBplotActive\") nil) (setenv \"IsBplotActive\" \"0\"))");
 
                             // If the install marker is found on the search path but the UI
@@ -694,10 +694,10 @@ namespace RalviNix
                             // The menu group is unloaded once. After that a .done marker file is
                             // written, so later sessions skip the unload while the _menuunload.lsp
                             // trigger is still present.
-                            srfrom_ac.WriteLine(" (if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\")))");
+                            srfrom_ac.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\")))");
                             srfrom_ac.WriteLine("   (progn");
                             srfrom_ac.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                            srfrom_ac.WriteLine("        (setq unloadfile (open \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
+                            srfrom_ac.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
                             srfrom_ac.WriteLine("        (write-line \"(princ)\" unloadfile)");
                             srfrom_ac.WriteLine("        (close unloadfile)");
                             srfrom_ac.WriteLine("    )");
@@ -710,8 +710,8 @@ namespace RalviNix
                             srfrom_ac.WriteLine(" (if (or (= (substr (ver) 13 4) \"2014\") (= (substr (ver) 13 4) \"2015\") (= (substr (ver) 13 4) \"2016\") (= (substr (ver) 13 4) \"2017\") (= (substr (ver) 13 4) \"2018\") (= (substr (ver) 13 4) \"2019\") (= (substr (ver) 13 4) \"2020\") (= (substr (ver) 13 4) \"2021\") (= (substr (ver) 13 4) \"2022\") (= (substr (ver) 13 4) \"2023\") (= (substr (ver) 13 4) \"2024\")) (setvar \"SECURELOAD\" 0)) ");
                             srfrom_ac.WriteLine("(setq loaded (menugroup \"TELED2\"))");
                             srfrom_ac.WriteLine("(if (= loaded nil)");
-                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + IxdeRopath + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" +IxdeRopath+ Vars.vvsfilename + ".cuix\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
-                            srfrom_ac.WriteLine("(if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + IxdeRopath + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" +escapedAddonPath+ Vars.vvsfilename + ".cuix\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            srfrom_ac.WriteLine("(if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                             srfrom_ac.WriteLine("(if (menugroup \"TELED2\") (if (= (menucmd \"TELED2.pop1=?\") nil) (menucmd \"P6=+TELED2.POP1\")))");
                             if (Vars.Is64BitOperatingSystem && !checkedIndexItem[2].ToLower().Contains("wow6432node"))
                             {
@@ -719,32 +719,32 @@ namespace RalviNix
                                 // list, so reloading the script in another document does not load
                                 // it twice.
                                 srfrom_ac.WriteLine("(if (= (member \"" + Vars.vvsfilename + "64.arx\" (arx)) nil)");
-                                srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + "64.arx\")) (arxload \"" + IxdeRopath + Vars.vvsfilename + "64.arx\"))");
+                                srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.arx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "64.arx\"))");
                                 srfrom_ac.WriteLine(")");
                             }
                             else
                             {
                                 srfrom_ac.WriteLine("(if (= (member \"" + Vars.vvsfilename + "32.arx\" (arx)) nil)");
-                                srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + "32.arx\")) (arxload \"" + IxdeRopath + Vars.vvsfilename + "32.arx\"))");
+                                srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.arx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "32.arx\"))");
                                 srfrom_ac.WriteLine(")");
                             }
                             // The .chk file marks a fresh install. The first session that finds it
                             // sets TNEWINSTALL to 0 and deletes it, and every later session sets
                             // TNEWINSTALL to 1.
-                            srfrom_ac.WriteLine("(if (findfile \"" + IxdeRopath + Vars.vvsfilename + ".chk\")");
-                            srfrom_ac.WriteLine("(progn (setenv \"TNEWINSTALL\" \"0\") (command \"._del\" \"" + IxdeRopath + Vars.vvsfilename + ".chk\"))");
+                            srfrom_ac.WriteLine("(if (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".chk\")");
+                            srfrom_ac.WriteLine("(progn (setenv \"TNEWINSTALL\" \"0\") (command \"._del\" \"" + escapedAddonPath + Vars.vvsfilename + ".chk\"))");
                             srfrom_ac.WriteLine("(setenv \"TNEWINSTALL\" \"1\")");
                             srfrom_ac.WriteLine(")");
                             // The main Lisp program is loaded only once per session, and only when
                             // a valid licence flag has been placed in the environment by other
                             // code.
                             srfrom_ac.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + ".fas\")) (load \"" + IxdeRopath + Vars.vvsfilename + ".fas\"))");
+                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".fas\")) (load \"" + escapedAddonPath + Vars.vvsfilename + ".fas\"))");
                             srfrom_ac.WriteLine(")");
                             srfrom_ac.WriteLine("(setvar \"insunits\" 4)");
                             srfrom_ac.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                             srfrom_ac.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + IxdeRopath + "\")");
+                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             srfrom_ac.WriteLine("(setvar \"DWGCHECK\" 0)");
                             srfrom_ac.WriteLine("(setvar \"SNAPTYPE\" 0)");
                             srfrom_ac.WriteLine(")");
@@ -980,13 +980,13 @@ namespace RalviNix
                             Vars.IxdeRopath = Vars.IxdeRopath.ToString() + "\\";
                         }
 
-                        string IxdeRopath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
 
                         FileInfo fileInfofrom_ac = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_bcad.lsp");
                         using (System.IO.FileStream fsSource = new System.IO.FileStream(fileInfofrom_ac.FullName, System.IO.FileMode.Create))
                         using (StreamWriter srfrom_ac = new StreamWriter(fsSource, System.Text.Encoding.Default))
                         {
-                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + IxdeRopath + "\")");
+                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             srfrom_ac.WriteLine("(if (eq (getenv \"IsBplotActive\") nil) (setenv \"IsBplotActive\" \"0\"))");
                             // The alert flags are session-level Lisp variables, so each alert is
                             // shown at most once per session even though the script runs per
@@ -1020,10 +1020,10 @@ namespace RalviNix
                             srfrom_ac.WriteLine("(if (= telestartup nil)");
                             srfrom_ac.WriteLine("(progn");
                             srfrom_ac.WriteLine("(setq telestartup t)");
-                            srfrom_ac.WriteLine(" (if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\")))");
+                            srfrom_ac.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\")))");
                             srfrom_ac.WriteLine("   (progn");
                             srfrom_ac.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                            srfrom_ac.WriteLine("        (setq unloadfile (open \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
+                            srfrom_ac.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
                             srfrom_ac.WriteLine("        (write-line \"(princ)\" unloadfile)");
                             srfrom_ac.WriteLine("        (close unloadfile)");
                             srfrom_ac.WriteLine("    )");
@@ -1033,8 +1033,8 @@ namespace RalviNix
                             srfrom_ac.WriteLine(" (if (or (= (substr (ver) 13 4) \"2014\") (= (substr (ver) 13 4) \"2015\") (= (substr (ver) 13 4) \"2016\") (= (substr (ver) 13 4) \"2017\") (= (substr (ver) 13 4) \"2018\")) (setvar \"SECURELOAD\" 0)) ");
                             srfrom_ac.WriteLine("(setq loaded (menugroup \"TELED2\"))");
                             srfrom_ac.WriteLine("(if (= loaded nil)");
-                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + ".cui\")) (command \"_menuload\" \"" + IxdeRopath + Vars.vvsfilename + ".cui\") (if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + IxdeRopath + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
-                            srfrom_ac.WriteLine("(if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + IxdeRopath + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".cui\")) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename + ".cui\") (if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            srfrom_ac.WriteLine("(if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".cui\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                             srfrom_ac.WriteLine("(if (menugroup \"TELED2\") (if (= (menucmd \"TELED2.pop1=?\") nil) (menucmd \"P6=+TELED2.POP1\")))");
                             if (Vars.Is64BitOperatingSystem && !checkedIndexItem[2].ToLower().Contains("wow6432node"))
                             {
@@ -1045,9 +1045,9 @@ namespace RalviNix
                                     checkedIndexItem[2].ToLower().Contains("v22") ||
                                     checkedIndexItem[2].ToLower().Contains("v23") ||
                                     checkedIndexItem[2].ToLower().Contains("v24"))
-                                    srfrom_ac.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + "64.brx\")) (arxload \"" + IxdeRopath + Vars.vvsfilename + "64.brx\"))");
+                                    srfrom_ac.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\"))");
                                 else
-                                    srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + "64.brx\")) (arxload \"" + IxdeRopath + Vars.vvsfilename + "64.brx\"))");
+                                    srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "64.brx\"))");
                                 srfrom_ac.WriteLine(")");
                             }
                             else
@@ -1057,22 +1057,22 @@ namespace RalviNix
                                     checkedIndexItem[2].ToLower().Contains("v22") ||
                                     checkedIndexItem[2].ToLower().Contains("v23") ||
                                     checkedIndexItem[2].ToLower().Contains("v24"))
-                                    srfrom_ac.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + "32.brx\")) (arxload \"" + IxdeRopath + Vars.vvsfilename + "32.brx\"))");
+                                    srfrom_ac.WriteLine("(if (and (= (getenv \"IsBplotActive\") \"0\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\"))");
                                 else
-                                    srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + "32.brx\")) (arxload \"" + IxdeRopath + Vars.vvsfilename + "32.brx\"))");
+                                    srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "32.brx\"))");
                                 srfrom_ac.WriteLine(")");
                             }
-                            srfrom_ac.WriteLine("(if (findfile \"" + IxdeRopath + Vars.vvsfilename + ".chk\")");
-                            srfrom_ac.WriteLine("(progn (setenv \"TNEWINSTALL\" \"0\") (command \"._del\" \"" + IxdeRopath + Vars.vvsfilename + ".chk\"))");
+                            srfrom_ac.WriteLine("(if (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".chk\")");
+                            srfrom_ac.WriteLine("(progn (setenv \"TNEWINSTALL\" \"0\") (command \"._del\" \"" + escapedAddonPath + Vars.vvsfilename + ".chk\"))");
                             srfrom_ac.WriteLine("(setenv \"TNEWINSTALL\" \"1\")");
                             srfrom_ac.WriteLine(")");
                             srfrom_ac.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + ".lsp\")) (load \"" + IxdeRopath + Vars.vvsfilename + ".lsp\"))");
+                            srfrom_ac.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\")) (load \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\"))");
                             srfrom_ac.WriteLine(")");
                             srfrom_ac.WriteLine("(setvar \"insunits\" 4)");
                             srfrom_ac.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                             srfrom_ac.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + IxdeRopath + "\")");
+                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             // CADAPPPATH is set only in the BricsCAD loader and carries the
                             // program folder with escaped separators.
                             srfrom_ac.WriteLine("(setenv \"CADAPPPATH\" \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\")");
@@ -1207,16 +1207,16 @@ namespace RalviNix
                         {
                             Vars.IxdeRopath = Vars.IxdeRopath.ToString() + "\\";
                         }
-                        string IxdeRopath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
 
                         FileInfo fileInfofrom_ac = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "_zcad.lsp");
                         // StreamWriter from CreateText is closed explicitly at line 1101. An
                         // exception in between leaves the file open until finalisation.
                         StreamWriter sr = fileInfofrom_ac.CreateText();
-                        sr.WriteLine(" (if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\")))");
+                        sr.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\")))");
                         sr.WriteLine("   (progn");
                         sr.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                        sr.WriteLine("        (setq unloadfile (open \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
+                        sr.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
                         sr.WriteLine("        (write-line \"(princ)\" unloadfile)");
                         sr.WriteLine("        (close unloadfile)");
                         sr.WriteLine("    )");
@@ -1228,19 +1228,19 @@ namespace RalviNix
                         sr.WriteLine("(if (= loaded nil)");
                         // The ZWCAD script joins the program folder and file names without an
                         // added separator. The hook at line 1103 is matched with the same form.
-                        sr.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + IxdeRopath + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
-                        sr.WriteLine("(if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + IxdeRopath + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                        sr.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                        sr.WriteLine("(if (or (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") nil) (= (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") nil)) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                         sr.WriteLine("(if (menugroup \"TELED2\") (if (= (menucmd \"TELED2.pop1=?\") nil) (menucmd \"P6=+TELED2.POP1\")))");
                         sr.WriteLine("(if (= (member \"" + Vars.vvsfilename + "32.zrx\" (arx)) nil)");
-                        sr.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + "32.zrx\")) (arxload \"" + IxdeRopath + Vars.vvsfilename + "32.zrx\"))");
+                        sr.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.zrx\")) (arxload \"" + escapedAddonPath + Vars.vvsfilename + "32.zrx\"))");
                         sr.WriteLine(")");
                         sr.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                        sr.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + IxdeRopath + Vars.vvsfilename + ".lsp\")) (load \"" + IxdeRopath + Vars.vvsfilename + ".lsp\"))");
+                        sr.WriteLine("(if (and (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + Vars.vvsfilename + "UI.dll\") (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\")) (load \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\"))");
                         sr.WriteLine(")");
                         sr.WriteLine("(setvar \"insunits\" 4)");
                         sr.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                         sr.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                        sr.WriteLine("(setenv \"IXDEROPATH\" \"" + IxdeRopath + "\")");
+                        sr.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                         sr.WriteLine("(setvar \"DWGCHECK\" 0)");
                         sr.WriteLine("(setvar \"SNAPTYPE\" 0)");
                         sr.Close();
@@ -1298,7 +1298,7 @@ namespace RalviNix
                         {
                             Vars.IxdeRopath = Vars.IxdeRopath.ToString() + "\\";
                         }
-                        string IxdeRopath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
+                        string escapedAddonPath = Vars.IxdeRopath.ToString().Replace("\\", "\\\\");
                         string existingContent = string.Empty;
                         AppendToRichTextBox(uiprogress.richtbk_Progress, "Extracting progecad plugin dll");
                         wsscriptname = string.Empty;
@@ -1511,14 +1511,14 @@ namespace RalviNix
                         }
 
 
-                        // IxdeRopath here is the escaped form with doubled separators. Windows
+                        // escapedAddonPath here is the escaped form with doubled separators. Windows
                         // path APIs treat repeated separators as one, so the file still lands in
                         // the add-on folder.
-                        FileInfo fileInfofrom_ac = new FileInfo(IxdeRopath + "\\" + wsscriptname);
+                        FileInfo fileInfofrom_ac = new FileInfo(escapedAddonPath + "\\" + wsscriptname);
                         using (System.IO.FileStream fsSource = new System.IO.FileStream(fileInfofrom_ac.FullName, System.IO.FileMode.Create))
                         using (StreamWriter srfrom_ac = new StreamWriter(fsSource,System.Text.Encoding.Default))
                         {
-                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + IxdeRopath + "\")");
+                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             srfrom_ac.WriteLine("(if (eq (getenv \"IsBplotActive\") nil) (setenv \"IsBplotActive\" \"0\"))");
                             srfrom_ac.WriteLine("(if (and (findfile \"IxdeRoTELE.install\") (not (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")))");
                             srfrom_ac.WriteLine("(progn");
@@ -1542,10 +1542,10 @@ namespace RalviNix
                             else
                                 srfrom_ac.WriteLine("(alert (strcat \"IxdeRo TELE har sluta fungera korrekt\" \"\n\n" + Vars.IxdeRopath.Replace("\\", "\\\\") + Vars.vvsfilename + "32.dll fil är raderad.\" \"\n\nInstruktion för att reparera IxdeRo TELE installationen.\" \"\n\nSäng IxdeRo TELE och CAD program.\" \"\nStarta IxdeRo TELE Verktyg.\" \"\nReparationsprocessen kommer att startas automatiskt.\")))");
                             srfrom_ac.WriteLine("(progn");
-                            srfrom_ac.WriteLine(" (if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\")))");
+                            srfrom_ac.WriteLine(" (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.lsp\") (not (findfile \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\")))");
                             srfrom_ac.WriteLine("   (progn");
                             srfrom_ac.WriteLine("        (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))");
-                            srfrom_ac.WriteLine("        (setq unloadfile (open \"" + IxdeRopath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
+                            srfrom_ac.WriteLine("        (setq unloadfile (open \"" + escapedAddonPath + Vars.vvsfilename + "_menuunload.done\" \"w\"))");
                             srfrom_ac.WriteLine("        (write-line \"(princ)\" unloadfile)");
                             srfrom_ac.WriteLine("        (close unloadfile)");
                             srfrom_ac.WriteLine("    )");
@@ -1555,7 +1555,7 @@ namespace RalviNix
                             // are loaded only when it does and the menu group is absent.
                             srfrom_ac.WriteLine("(if (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (setq lspicad nil) (setq lspicad t))");
                             srfrom_ac.WriteLine("(if (and (= lspicad t) (= loaded nil))");
-                            srfrom_ac.WriteLine("(if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + ".mnu\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\")) (progn (setq loaded t) (command \"_menuload\" \"" + IxdeRopath + Vars.vvsfilename + ".mnu\")) (progn (setq loaded nil) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
+                            srfrom_ac.WriteLine("(if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\")) (progn (setq loaded t) (command \"_menuload\" \"" + escapedAddonPath + Vars.vvsfilename + ".mnu\")) (progn (setq loaded nil) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\"))))");
                             srfrom_ac.WriteLine("(if (= (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\") nil) (progn (setq loaded nil) (if (menugroup \"TELED2\") (command \"_menuunload\" \"TELED2\")))))");
                             if (checkedIndexItem[2].ToLower().Contains("r13") || checkedIndexItem[2].ToLower().Contains("r14")
                                 || checkedIndexItem[2].ToLower().Contains("r15") || checkedIndexItem[2].ToLower().Contains("r16")
@@ -1569,31 +1569,31 @@ namespace RalviNix
                                     // Listed releases compare the lower-cased full path against
                                     // (ads), so a case difference does not cause a second xload.
                                     // The else branch compares the path as written.
-                                    srfrom_ac.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + IxdeRopath + Vars.vvsfilename + "64.dll\" t) (ads)) nil)");
+                                    srfrom_ac.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + escapedAddonPath + Vars.vvsfilename + "64.dll\" t) (ads)) nil)");
                                 }
                                 else
                                 {
-                                    srfrom_ac.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + IxdeRopath + Vars.vvsfilename + "32.dll\" t) (ads)) nil)");
+                                    srfrom_ac.WriteLine("(if (/= loaded nil) (if (= (member (strcase \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\" t) (ads)) nil)");
                                 }
                             }
                             else
                             {
-                                srfrom_ac.WriteLine("(if (/= loaded nil) (if (= (member \"" + IxdeRopath + Vars.vvsfilename + "32.dll\" (ads)) nil)");
+                                srfrom_ac.WriteLine("(if (/= loaded nil) (if (= (member \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\" (ads)) nil)");
                             }
                             // teled_dll_loaded is set before xload is attempted, whether or not
                             // the file checks pass.
                             if (Vars.Is64BitOperatingSystem && !checkedIndexItem[2].ToLower().Contains("wow6432node"))
-                                srfrom_ac.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + "64.dll\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + IxdeRopath + Vars.vvsfilename + "64.dll\"))");
+                                srfrom_ac.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "64.dll\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + escapedAddonPath + Vars.vvsfilename + "64.dll\"))");
                             else
-                                srfrom_ac.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + "32.dll\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + IxdeRopath + Vars.vvsfilename + "32.dll\"))");
+                                srfrom_ac.WriteLine("(progn (setq teled_dll_loaded t) (if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\") + "\\\\" + Vars.vvsfilename + "UI.dll\")) (xload \"" + escapedAddonPath + Vars.vvsfilename + "32.dll\"))");
                             srfrom_ac.WriteLine(")))");
                             srfrom_ac.WriteLine("(if (and (= teledLispLoaded nil) (= (getenv \"tvalidlicense\") \"TRUE\"))");
-                            srfrom_ac.WriteLine("(if (and (findfile \"" + IxdeRopath + Vars.vvsfilename + ".lsp\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\")) (load \"" + IxdeRopath + Vars.vvsfilename + ".lsp\"))");
+                            srfrom_ac.WriteLine("(if (and (findfile \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\") (findfile \"" + checkedIndexItem[1].Replace("\\", "\\\\")+ "\\\\" + Vars.vvsfilename + "UI.dll\")) (load \"" + escapedAddonPath + Vars.vvsfilename + ".lsp\"))");
                             srfrom_ac.WriteLine(")");
                             srfrom_ac.WriteLine("(setvar \"insunits\" 4)");
                             srfrom_ac.WriteLine("(setvar \"INSUNITSDEFSOURCE\" 0)");
                             srfrom_ac.WriteLine("(setvar \"INSUNITSDEFTARGET\" 4)");
-                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + IxdeRopath + "\")");
+                            srfrom_ac.WriteLine("(setenv \"IXDEROPATH\" \"" + escapedAddonPath + "\")");
                             srfrom_ac.WriteLine("(setvar \"SNAPTYPE\" 0)");
                             srfrom_ac.WriteLine(")");
                             srfrom_ac.WriteLine(")");
