@@ -1977,10 +1977,9 @@ namespace RalviNix
                 Class.LogBL.WriteLog("before do register");
                 doRegister();
                 Class.LogBL.WriteLog("after do register");
-                bool isCutePdfInstalled = IsIxdeRoPDFPrinterInstalled();
                 // Returning here skips the whole printer-driver extraction and the silent setup
                 // run.
-                if (isCutePdfInstalled)
+                if (IsIxdeRoPDFPrinterInstalled())
                 {
                     return true;
                 }
